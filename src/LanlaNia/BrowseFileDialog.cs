@@ -1,0 +1,490 @@
+using System;
+using System.Drawing;
+using System.Windows.Forms;
+
+namespace LanlaNia
+{
+	public class BrowseFileDialog : System.Windows.Forms.Form
+	{
+		private System.ComponentModel.IContainer components;
+		private System.Windows.Forms.Label label3;
+		private System.Windows.Forms.TextBox location_textbox;
+		private System.Windows.Forms.Button browse_button;
+		private System.Windows.Forms.Button submit_button;
+		private System.Windows.Forms.Label label1;
+		private System.Windows.Forms.TextBox temp_textbox;
+		private System.Windows.Forms.Button temp_browse_button;
+		private System.Windows.Forms.Button cancel_button;
+		private System.Windows.Forms.Button emlbrowse_button;
+		private System.Windows.Forms.Label label2;
+		private System.Windows.Forms.RadioButton radioFolderMode;
+		private System.Windows.Forms.RadioButton radioFileMode;
+		private System.Windows.Forms.Label label4;
+		private System.Windows.Forms.CheckBox checkbox_subFolder;
+		private string _fsFolderLocation;
+		private string _tempLocation;
+		private System.Collections.Generic.List<string> _EMLFileList;
+		private string _selection_mode;
+		private bool _subFolder = false;
+
+		protected override void Dispose(bool disposing)
+		{
+			if (disposing && components != null)
+			{
+				components.Dispose();
+			}
+			base.Dispose(disposing);
+		}
+
+		private void InitializeComponent()
+		{
+			System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(BrowseFileDialog));
+			this.label3 = new System.Windows.Forms.Label();
+			this.location_textbox = new System.Windows.Forms.TextBox();
+			this.browse_button = new System.Windows.Forms.Button();
+			this.submit_button = new System.Windows.Forms.Button();
+			this.label1 = new System.Windows.Forms.Label();
+			this.temp_textbox = new System.Windows.Forms.TextBox();
+			this.temp_browse_button = new System.Windows.Forms.Button();
+			this.cancel_button = new System.Windows.Forms.Button();
+			this.emlbrowse_button = new System.Windows.Forms.Button();
+			this.label2 = new System.Windows.Forms.Label();
+			this.radioFolderMode = new System.Windows.Forms.RadioButton();
+			this.radioFileMode = new System.Windows.Forms.RadioButton();
+			this.label4 = new System.Windows.Forms.Label();
+			this.checkbox_subFolder = new System.Windows.Forms.CheckBox();
+			this.SuspendLayout();
+			// 
+			// label3
+			// 
+			this.label3.AutoSize = true;
+			this.label3.BackColor = System.Drawing.Color.Transparent;
+			this.label3.Location = new System.Drawing.Point(30, 129);
+			this.label3.Name = "label3";
+			this.label3.Size = new System.Drawing.Size(97, 13);
+			this.label3.TabIndex = 2;
+			this.label3.Text = "Path to Pst Location";
+			// 
+			// location_textbox
+			// 
+			this.location_textbox.Enabled = false;
+			this.location_textbox.Location = new System.Drawing.Point(33, 152);
+			this.location_textbox.Multiline = true;
+			this.location_textbox.Name = "location_textbox";
+			this.location_textbox.Size = new System.Drawing.Size(384, 27);
+			this.location_textbox.TabIndex = 3;
+			// 
+			// browse_button
+			// 
+			this.browse_button.Location = new System.Drawing.Point(520, 152);
+			this.browse_button.Name = "browse_button";
+			this.browse_button.Size = new System.Drawing.Size(107, 28);
+			this.browse_button.TabIndex = 4;
+			this.browse_button.Text = "Browse EML";
+			this.browse_button.UseVisualStyleBackColor = true;
+			this.browse_button.Click += new System.EventHandler(this.emlBrowseButtonClicked);
+			// 
+			// submit_button
+			// 
+			this.submit_button.Location = new System.Drawing.Point(427, 152);
+			this.submit_button.Name = "submit_button";
+			this.submit_button.Size = new System.Drawing.Size(87, 28);
+			this.submit_button.TabIndex = 5;
+			this.submit_button.Text = "&Select EML";
+			this.submit_button.UseVisualStyleBackColor = true;
+			this.submit_button.Click += new System.EventHandler(this.browseButtonClicked);
+			// 
+			// label1
+			// 
+			this.label1.AutoSize = true;
+			this.label1.BackColor = System.Drawing.Color.Transparent;
+			this.label1.Location = new System.Drawing.Point(30, 221);
+			this.label1.Name = "label1";
+			this.label1.Size = new System.Drawing.Size(134, 13);
+			this.label1.TabIndex = 6;
+			this.label1.Text = "Path to Temporary Location";
+			// 
+			// temp_textbox
+			// 
+			this.temp_textbox.Enabled = false;
+			this.temp_textbox.Location = new System.Drawing.Point(33, 237);
+			this.temp_textbox.Multiline = true;
+			this.temp_textbox.Name = "temp_textbox";
+			this.temp_textbox.Size = new System.Drawing.Size(447, 27);
+			this.temp_textbox.TabIndex = 7;
+			// 
+			// temp_browse_button
+			// 
+			this.temp_browse_button.Location = new System.Drawing.Point(486, 237);
+			this.temp_browse_button.Name = "temp_browse_button";
+			this.temp_browse_button.Size = new System.Drawing.Size(105, 30);
+			this.temp_browse_button.TabIndex = 8;
+			this.temp_browse_button.Text = "Browse Folder";
+			this.temp_browse_button.UseVisualStyleBackColor = true;
+			this.temp_browse_button.Click += new System.EventHandler(this.temp_browse_button_Click);
+			// 
+			// cancel_button
+			// 
+			this.cancel_button.FlatStyle = System.Windows.Forms.FlatStyle.Popup;
+			this.cancel_button.Location = new System.Drawing.Point(202, 289);
+			this.cancel_button.Name = "cancel_button";
+			this.cancel_button.Size = new System.Drawing.Size(124, 32);
+			this.cancel_button.TabIndex = 9;
+			this.cancel_button.Text = "Back";
+			this.cancel_button.UseVisualStyleBackColor = true;
+			this.cancel_button.Click += new System.EventHandler(this.cancel_button_Click);
+			// 
+			// emlbrowse_button
+			// 
+			this.emlbrowse_button.FlatStyle = System.Windows.Forms.FlatStyle.Popup;
+			this.emlbrowse_button.Location = new System.Drawing.Point(332, 289);
+			this.emlbrowse_button.Name = "emlbrowse_button";
+			this.emlbrowse_button.Size = new System.Drawing.Size(96, 32);
+			this.emlbrowse_button.TabIndex = 10;
+			this.emlbrowse_button.Text = "Submit";
+			this.emlbrowse_button.UseVisualStyleBackColor = true;
+			this.emlbrowse_button.Click += new System.EventHandler(this.submit_button_Click);
+			// 
+			// label2
+			// 
+			this.label2.AutoSize = true;
+			this.label2.BackColor = System.Drawing.Color.Transparent;
+			this.label2.Location = new System.Drawing.Point(32, 102);
+			this.label2.Name = "label2";
+			this.label2.Size = new System.Drawing.Size(81, 13);
+			this.label2.TabIndex = 11;
+			this.label2.Text = "Conversion Type";
+			// 
+			// radioFolderMode
+			// 
+			this.radioFolderMode.AutoSize = true;
+			this.radioFolderMode.BackColor = System.Drawing.Color.Transparent;
+			this.radioFolderMode.Location = new System.Drawing.Point(433, 100);
+			this.radioFolderMode.Name = "radioFolderMode";
+			this.radioFolderMode.Size = new System.Drawing.Size(88, 17);
+			this.radioFolderMode.TabIndex = 12;
+			this.radioFolderMode.Text = "Single Folder";
+			this.radioFolderMode.UseVisualStyleBackColor = false;
+			this.radioFolderMode.CheckedChanged += new System.EventHandler(this.radioFolderMode_CheckedChanged);
+			// 
+			// radioFileMode
+			// 
+			this.radioFileMode.AutoSize = true;
+			this.radioFileMode.BackColor = System.Drawing.Color.Transparent;
+			this.radioFileMode.Checked = true;
+			this.radioFileMode.Location = new System.Drawing.Point(193, 100);
+			this.radioFileMode.Name = "radioFileMode";
+			this.radioFileMode.Size = new System.Drawing.Size(101, 17);
+			this.radioFileMode.TabIndex = 13;
+			this.radioFileMode.TabStop = true;
+			this.radioFileMode.Text = "Multiple Folders";
+			this.radioFileMode.UseVisualStyleBackColor = false;
+			this.radioFileMode.CheckedChanged += new System.EventHandler(this.radioFileMode_CheckedChanged);
+			// 
+			// label4
+			// 
+			this.label4.AutoSize = true;
+			this.label4.Location = new System.Drawing.Point(39, 240);
+			this.label4.Name = "label4";
+			this.label4.Size = new System.Drawing.Size(0, 13);
+			this.label4.TabIndex = 14;
+			// 
+			// checkbox_subFolder
+			// 
+			this.checkbox_subFolder.AutoSize = true;
+			this.checkbox_subFolder.BackColor = System.Drawing.Color.Transparent;
+			this.checkbox_subFolder.Checked = true;
+			this.checkbox_subFolder.CheckState = System.Windows.Forms.CheckState.Checked;
+			this.checkbox_subFolder.Location = new System.Drawing.Point(33, 195);
+			this.checkbox_subFolder.Name = "checkbox_subFolder";
+			this.checkbox_subFolder.Size = new System.Drawing.Size(176, 17);
+			this.checkbox_subFolder.TabIndex = 15;
+			this.checkbox_subFolder.Text = "Include subfolders (recursive)";
+			this.checkbox_subFolder.UseVisualStyleBackColor = false;
+			this.checkbox_subFolder.CheckedChanged += new System.EventHandler(this.checkbox_subFolder_CheckedChanged);
+			// 
+			// BrowseFileDialog
+			// 
+			this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
+			this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
+			this.BackgroundImage = ((System.Drawing.Image)(resources.GetObject("$this.BackgroundImage")));
+			this.ClientSize = new System.Drawing.Size(639, 333);
+			this.Controls.Add(this.checkbox_subFolder);
+			this.Controls.Add(this.label4);
+			this.Controls.Add(this.radioFileMode);
+			this.Controls.Add(this.radioFolderMode);
+			this.Controls.Add(this.label2);
+			this.Controls.Add(this.emlbrowse_button);
+			this.Controls.Add(this.cancel_button);
+			this.Controls.Add(this.temp_browse_button);
+			this.Controls.Add(this.temp_textbox);
+			this.Controls.Add(this.label1);
+			this.Controls.Add(this.submit_button);
+			this.Controls.Add(this.browse_button);
+			this.Controls.Add(this.location_textbox);
+			this.Controls.Add(this.label3);
+			this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedSingle;
+			this.Icon = ((System.Drawing.Icon)(resources.GetObject("$this.Icon")));
+			this.MaximizeBox = false;
+			this.MinimizeBox = false;
+			this.Name = "BrowseFileDialog";
+			this.Text = "Thunderbird to PST Converter";
+			this.Load += new System.EventHandler(this.Form1_Load);
+			this.ResumeLayout(false);
+			this.PerformLayout();
+		}
+		
+		public string fsFolderLocation
+		{
+			get
+			{
+				return _fsFolderLocation;
+			}
+			set
+			{
+				_fsFolderLocation = value;
+			}
+		}
+		
+		public string tempLocation
+		{
+			get
+			{
+				return _tempLocation;
+			}
+			set
+			{
+				_tempLocation = value;
+			}
+		}
+		
+		public System.Collections.Generic.List<string> EMLFileList
+		{
+			get
+			{
+				return _EMLFileList;
+			}
+			set
+			{
+				_EMLFileList = value;
+			}
+		}
+		
+		public string selection_mode
+		{
+			get
+			{
+				return _selection_mode;
+			}
+			set
+			{
+				_selection_mode = value;
+			}
+		}
+		
+		public bool subFolder
+		{
+			get
+			{
+				return _subFolder;
+			}
+			set
+			{
+				_subFolder = value;
+			}
+		}
+		
+		public BrowseFileDialog()
+		{
+			//
+			// Required for Windows Form Designer support
+			//
+			InitializeComponent();
+		}
+		
+		void Form1_Load(object sender, EventArgs e)
+		{
+			
+			// These are set here because assigning Checked below raises no CheckedChanged when the
+			// radio already holds that value, so the handlers would not set the buttons.
+			browse_button.Enabled = false;
+			submit_button.Enabled = true;
+			location_textbox.Text = fsFolderLocation;
+			if(string.IsNullOrEmpty(selection_mode))
+			{
+				selection_mode = "multiple";
+			}
+			// Any mode other than "multiple" selects the single-folder radio, whose handler then
+			// rewrites selection_mode to "single".
+			if(selection_mode == "multiple")
+			{
+				radioFileMode.Checked = true;
+			}
+			else
+			{
+				radioFolderMode.Checked = true;
+			}
+			// The checkbox starts checked and its handler is attached after that, so this keeps
+			// subFolder in step with it at load.
+			subFolder = true;
+			if(string.IsNullOrEmpty(tempLocation))
+			{
+				tempLocation = System.IO.Path.GetTempPath();
+			}
+			temp_textbox.Text = tempLocation;
+			// The list must exist before the file picker adds to it; a list passed in by the
+			// caller is kept and counted.
+			if(EMLFileList == null)
+			{
+				EMLFileList = new System.Collections.Generic.List<string>();
+			}
+			else
+			{
+				label4.Text = "Count of Folders: " + EMLFileList.Count.ToString();
+			}
+		}
+		
+		void cancel_button_Click(object sender, EventArgs e)
+		{
+			this.Close();
+		}
+		
+		/// <summary>
+		/// Switching radios fires this handler and radioFolderMode_CheckedChanged once each, and
+		/// both leave the same state, so either order gives the same result.
+		/// </summary>
+		void radioFileMode_CheckedChanged(object sender, EventArgs e)
+		{
+			if(radioFileMode.Checked)
+			{
+				browse_button.Enabled = false;
+				submit_button.Enabled = true;
+				checkbox_subFolder.Enabled = true;
+				selection_mode = "multiple";
+			}
+			else
+			{
+				browse_button.Enabled = true;
+				submit_button.Enabled = false;
+				selection_mode = "single";
+				checkbox_subFolder.Enabled = false;
+			}
+		}
+		
+		void radioFolderMode_CheckedChanged(object sender, EventArgs e)
+		{
+			if(radioFolderMode.Checked)
+			{
+				browse_button.Enabled = true;
+				submit_button.Enabled = false;
+				selection_mode = "single";
+				checkbox_subFolder.Enabled = false;
+			}
+			else
+			{
+				browse_button.Enabled = false;
+				submit_button.Enabled = true;
+				selection_mode = "multiple";
+				checkbox_subFolder.Enabled = true;
+			}
+		}
+		
+		/// <summary>
+		/// Wired to submit_button ("Select EML"); it picks the folder used in multiple mode.
+		/// </summary>
+		void browseButtonClicked(object sender, EventArgs e)
+		{
+			System.Windows.Forms.FolderBrowserDialog ffd = new System.Windows.Forms.FolderBrowserDialog();
+			System.Windows.Forms.DialogResult result = ffd.ShowDialog();
+		  	if(result==System.Windows.Forms.DialogResult.OK)
+		  	{
+		  		fsFolderLocation = ffd.SelectedPath;
+		  		this.location_textbox.Text = fsFolderLocation;
+		  		
+		  	}
+		}
+		
+		void temp_browse_button_Click(object sender, EventArgs e)
+		{
+			System.Windows.Forms.FolderBrowserDialog ffd = new System.Windows.Forms.FolderBrowserDialog();
+			System.Windows.Forms.DialogResult result = ffd.ShowDialog();
+		  	if(result==System.Windows.Forms.DialogResult.OK)
+		  	{
+		  		tempLocation = ffd.SelectedPath;
+		  		this.temp_textbox.Text = tempLocation;
+		  		
+		  	}
+		}
+		
+		/// <summary>
+		/// Wired to browse_button ("Browse EML"); it adds message files in single mode.
+		/// </summary>
+		void emlBrowseButtonClicked(object sender, EventArgs e)
+		{
+			System.Windows.Forms.OpenFileDialog dlg = new System.Windows.Forms.OpenFileDialog();
+			dlg.Filter = "All Files (*.*)|*.*|EML (*.eml)|*.eml";
+			dlg.FilterIndex = 1;
+			dlg.RestoreDirectory = true;
+			dlg.Multiselect = true;
+			dlg.Title = "Please Select a EML File";
+			
+			if (dlg.ShowDialog() == System.Windows.Forms.DialogResult.OK)
+			{
+				foreach (string strFile in dlg.FileNames)
+				{
+					// Paths already in the list are skipped, so picking the same file twice keeps
+					// one entry, though its name is still appended to the textbox.
+					if(!isFilePresent(strFile))
+					{
+						EMLFileList.Add(strFile);
+					}
+					location_textbox.Text = location_textbox.Text + System.IO.Path.GetFileName(strFile) + "; ";
+				}
+				
+			}
+			// This runs even when the picker is cancelled, so the count also shows for an
+			// unchanged list.
+			label4.Text = "Count of Files: " + EMLFileList.Count.ToString();
+		}
+		
+		/// <summary>
+		/// This is an exact, case-sensitive match, so paths that differ only in letter case both
+		/// count as new.
+		/// </summary>
+		private bool isFilePresent(string file_name)
+		{
+			bool isPresent = false;
+			foreach(string files  in EMLFileList)
+			{
+	        	if(files == file_name)
+	        	{
+	        		isPresent = true;
+	        		break;
+	        	}
+	      	}
+			return isPresent;
+		}
+		
+		/// <summary>
+		/// Wired to emlbrowse_button ("Submit"); the caller reads the chosen values from the
+		/// properties after the form closes.
+		/// </summary>
+		void submit_button_Click(object sender, EventArgs e)
+		{
+			Close();
+		}
+		
+		void checkbox_subFolder_CheckedChanged(object sender, EventArgs e)
+		{
+			if(checkbox_subFolder.Checked)
+			{
+				subFolder = true;
+			}
+			else
+			{
+				subFolder = false;
+			}
+		}
+		 
+	}
+}
