@@ -751,6 +751,7 @@ namespace LanlaNia
                                         {
                                             EmptyDirectory(tempFolder);
                                         }
+                                        System.IO.Directory.CreateDirectory(tempFolder);
                                         // Opened read-only; the stream is not closed in this
                                         // method.
                                         FileStream fileStream = new FileStream(tn.TreePath, FileMode.Open, FileAccess.Read);
@@ -848,6 +849,7 @@ namespace LanlaNia
                                 {
                                     EmptyDirectory(tempFolder);
                                 }
+                                System.IO.Directory.CreateDirectory(tempFolder);
                                 folder1 = getfolder(folderPath1, Product.normalfolder);
                                 FileStream fileStream = new FileStream(tn.rootPath, FileMode.Open, FileAccess.Read);
                                 Aspose.Email.Storage.Mbox.MboxrdStorageReader r = new Aspose.Email.Storage.Mbox.MboxrdStorageReader(fileStream, false);

@@ -11,6 +11,7 @@ using System.Text.RegularExpressions;
 using Aspose.Email.Storage.Pst;
 using MRG.Controls.UI;
 using Aspose.Email.Mapi;
+using LumiSoft.Net.Mime;
 
 namespace LanlaNia
 {
