@@ -147,7 +147,7 @@ namespace Aspose.Email.Mapi
                 string page = "<html>\n<head><meta charset=\"utf-8\"><title>" + WebUtility.HtmlEncode(Subject) + "</title></head>\n<body>\n<p><b>From:</b> " + WebUtility.HtmlEncode(mime.From.ToString())
                     + "<br>\n<b>Sent:</b> " + mime.Date.ToString("R") + "<br>\n<b>To:</b> " + WebUtility.HtmlEncode(mime.To.ToString())
                     + "<br>\n<b>Subject:</b> " + WebUtility.HtmlEncode(Subject) + "</p>\n<hr>\n" + body + "\n</body>\n</html>\n";
-                File.WriteAllText(path, page, Encoding.UTF8);
+                File.WriteAllText(path, page);
             }
         }
     }

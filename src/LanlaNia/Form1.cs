@@ -89,6 +89,7 @@ namespace LanlaNia
 			this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedSingle;
 			this.MaximizeBox = false;
 			this.Name = "Form1";
+			this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
 			this.Text = "Thunderbird to PST Converter";
 			this.ResumeLayout(false);
 			this.PerformLayout();
