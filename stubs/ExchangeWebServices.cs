@@ -162,11 +162,14 @@ namespace Microsoft.Exchange.WebServices.Data
             return new Folder(service) { DisplayName = Path.GetFileName(path), Id = new FolderId(path) };
         }
 
-        /// <summary>Creates the folder in the parent; a folder of that name is reused.</summary>
+        /// <summary>
+        /// Creates the folder in the parent; a folder of that name is reused. The name is joined to
+        /// the parent's path as it is, so a name that is itself a path names a folder below.
+        /// </summary>
         public void Save(FolderId parentFolderId)
         {
             service.SignIn();
-            Id = new FolderId(Directory.CreateDirectory(Path.Combine(parentFolderId.Path, DisplayName)).FullName);
+            Id = new FolderId(Directory.CreateDirectory(parentFolderId.Path + Path.DirectorySeparatorChar + DisplayName).FullName);
         }
     }
 

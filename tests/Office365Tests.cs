@@ -74,15 +74,15 @@ namespace LanlaNia.Tests
             Assert.Equal(new[] { "Inbox", "Inbox.sbd" }, Directory.GetDirectories(Path.Combine(mailbox, "prof")).Select(Path.GetFileName).OrderBy(s => s));
         }
 
+        // Picked files sit under the tree's root, so they land in the mailbox's own folder.
         [Fact]
-        public void ExchangeUploadsToThatServersMailbox()
+        public void ExchangeUploadsPickedFilesToThatServersMailbox()
         {
-            string prof = Mail.Profile();
             string mailbox = Mailbox("mail.example.test");
-            Ui.Program(Ui.Choose(prof, false), new[] { OpenOffice365() }.Concat(Upload(Account, "secret", "mail.example.test"))
+            Ui.Program(Ui.Choose(null, false, Mail.Files()), new[] { OpenOffice365() }.Concat(Upload(Account, "secret", "mail.example.test"))
                 .Concat(new[] { Ui.On<Office365>(office365 => office365.Close()) }).ToArray());
 
-            Assert.Equal(new[] { "", "Mbox one", "Mbox three" }, Subjects(Path.Combine(mailbox, "prof", "Inbox")));
+            Assert.Equal(new[] { "First", "Second" }, Subjects(mailbox));
         }
 
         [Fact]
