@@ -13,7 +13,7 @@ using MimeKit;
 
 namespace Aspose.Email
 {
-    public enum MailMessageSaveType { EmlFormat, EmlxFormat, HtmlFormat }
+    public enum MailMessageSaveType { EmlFormat, OutlookMessageFormatUnicode, HtmlFormat }
 
     public class SaveOptions
     {
@@ -127,19 +127,9 @@ namespace Aspose.Email.Mapi
             {
                 File.WriteAllBytes(path, ToMime());
             }
-            else if (options.SaveType == MailMessageSaveType.EmlxFormat)
+            else if (options.SaveType == MailMessageSaveType.OutlookMessageFormatUnicode)
             {
-                // Apple Mail's emlx: the byte count of the message on its own line, the message,
-                // then a property list.
-                byte[] message = ToMime();
-                using (FileStream file = File.Create(path))
-                {
-                    byte[] count = Encoding.ASCII.GetBytes(message.Length + "\n");
-                    byte[] plist = Encoding.UTF8.GetBytes("<?xml version=\"1.0\" encoding=\"UTF-8\"?>\n<plist version=\"1.0\">\n<dict>\n\t<key>flags</key>\n\t<integer>0</integer>\n</dict>\n</plist>\n");
-                    file.Write(count, 0, count.Length);
-                    file.Write(message, 0, message.Length);
-                    file.Write(plist, 0, plist.Length);
-                }
+                Save(path);
             }
             else
             {

@@ -52,6 +52,21 @@ namespace LanlaNia.Tests
             return files;
         }
 
+        /// <summary>A folder of 200 subfolders with 20 .eml files each: a run that takes seconds.</summary>
+        public static string Many()
+        {
+            string prof = Path.Combine(Ui.TempFolder(), "prof");
+            for (int f = 0; f < 200; f++)
+            {
+                Directory.CreateDirectory(Path.Combine(prof, "folder" + f));
+                for (int i = 0; i < 20; i++)
+                {
+                    File.WriteAllText(Path.Combine(prof, "folder" + f, "note" + i + ".eml"), Eml("Note " + i, "Body."));
+                }
+            }
+            return prof;
+        }
+
         /// <summary>A folder past the demo limits: 40 .eml files among 40 text files, and an mbox of 40 messages.</summary>
         public static string Large()
         {

@@ -74,12 +74,16 @@ namespace LanlaNia.Tests
             Assert.All(list, n => Assert.Equal(new[] { prof, Product.ost_title }, new[] { n.rootPath, n.type }));
         }
 
+        // Back leaves the choice as it was, though a file was picked before it, and the next Submit
+        // hands on that choice.
         [Fact]
-        public void PickingFilesKeepsAFilePickedTwiceOnceAndListsEachUnderTheRoot()
+        public void PickingFilesKeepsAFilePickedTwiceOnceAndListsEachUnderTheRootAndBackKeepsThem()
         {
             string[] files = Mail.Files();
             string first = files[0];
             string second = files[1];
+            string third = Path.Combine(Path.GetDirectoryName(first), "third.eml");
+            File.WriteAllText(third, Mail.Eml("Third", "Three."));
             List<folder_tree_node> list = null;
             Ui.Program(Ui.Choose(null, false, first, second),
                 Ui.On<Form1>(form => Ui.Click(form, "browse_button_Click")),
@@ -90,6 +94,16 @@ namespace LanlaNia.Tests
                     Assert.Equal("Count of Files: 2", Ui.Get<Label>(dialog, "label4").Text);
                     Ui.Click(dialog, "submit_button_Click");
                 }),
+                Ui.On<Form1>(form => Ui.Click(form, "browse_button_Click")),
+                Ui.On<BrowseFileDialog>(dialog => Ui.Click(dialog, "emlBrowseButtonClicked")),
+                Ui.Pick(third),
+                Ui.On<BrowseFileDialog>(dialog => Ui.Click(dialog, "cancel_button_Click")),
+                Ui.On<Form1>(form =>
+                {
+                    Assert.Equal("Files: 2", Ui.Get<Label>(form, "selection_label").Text);
+                    Ui.Click(form, "browse_button_Click");
+                }),
+                Ui.On<BrowseFileDialog>(dialog => Ui.Click(dialog, "submit_button_Click")),
                 Ui.On<Form1>(form =>
                 {
                     list = form.FolderList;

@@ -85,6 +85,44 @@ namespace LanlaNia.Tests
             Assert.Equal(new[] { "First", "Second" }, Subjects(mailbox));
         }
 
+        // The temp folder can't be made while a file stands in its place, and a message can't be
+        // saved while a folder has its name: each failure is shown and the form is given back.
+        [Fact]
+        public void UploadFailuresAreShownAndTheFormIsGivenBack()
+        {
+            string mailbox = Mailbox("outlook.office365.com");
+            string temp = Path.Combine(Path.GetTempPath(), "KTC");
+            File.WriteAllText(temp, "");
+            try
+            {
+                Ui.Program(Ui.Choose(null, false, Mail.Files()),
+                    OpenOffice365(),
+                    SignIn(Account, "secret"),
+                    Ui.Answer(DialogResult.OK, text => Assert.Contains("KTC", text)),
+                    Ui.On<Office365>(office365 =>
+                    {
+                        Assert.True(Ui.Get<GroupBox>(office365, "gb_logon").Enabled && Ui.Get<Button>(office365, "btn_quit").Enabled);
+                        Assert.False(Ui.Get<Panel>(office365, "panel1").Visible);
+                        File.Delete(temp);
+                        Directory.CreateDirectory(Path.Combine(mailbox, "000001.eml"));
+                    }),
+                    SignIn(Account, "secret"),
+                    Ui.Answer(DialogResult.OK, text => Assert.Contains("000001.eml", text)),
+                    Ui.Answer(DialogResult.OK, text => Assert.Contains("000001.eml", text)),
+                    Ui.Answer(DialogResult.OK, Dict.progress_c1),
+                    Ui.On<Office365>(office365 => office365.Close()));
+            }
+            finally
+            {
+                if (File.Exists(temp))
+                {
+                    File.Delete(temp);
+                }
+            }
+
+            Assert.Empty(Directory.GetFiles(mailbox, "*.eml"));
+        }
+
         [Fact]
         public void SignInMistakesAreNamedAndNothingIsUploaded()
         {

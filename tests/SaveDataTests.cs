@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.IO.Compression;
 using System.Linq;
-using System.Text;
 using System.Windows.Forms;
 using MimeKit;
 using Xunit;
@@ -72,11 +71,14 @@ namespace LanlaNia.Tests
             Assert.Equal(new[] { "", "Mbox one", "Mbox three" }, pst["prof\\Inbox"]);
             Assert.Equal(new[] { "Sub note" }, pst["prof\\Inbox.sbd"]);
             Assert.Equal(new[] { "Work item" }, pst["prof\\Inbox.sbd\\Work"]);
+            // The mbox files are closed again: nothing else holds them open.
+            File.Open(Path.Combine(prof, "Inbox"), FileMode.Open, FileAccess.ReadWrite, FileShare.None).Dispose();
+            File.Open(Path.Combine(prof, "Inbox.sbd", "Work"), FileMode.Open, FileAccess.ReadWrite, FileShare.None).Dispose();
         }
 
         [Theory]
-        [InlineData("rbWildcard", ".pst")]
-        [InlineData("rbWildcardUnicode", ".pst")]
+        [InlineData("rbWildcard", ".msg")]
+        [InlineData("rbWildcardUnicode", ".msg")]
         [InlineData("rbMsgu", ".msg")]
         [InlineData("rbNemlx", ".eml")]
         [InlineData("rbHtml", ".html")]
@@ -90,21 +92,13 @@ namespace LanlaNia.Tests
             Assert.Equal(new[] { "", "Mbox one", "Mbox three" }, Directory.GetFiles(Path.Combine(stamped, "profInbox")).Select(Path.GetFileNameWithoutExtension).OrderBy(s => s));
             Assert.Equal(new[] { "First note", "Outlook note", "Second  report" }.Select(s => s + extension), Directory.GetFiles(Path.Combine(stamped, "prof")).Select(Path.GetFileName).OrderBy(s => s));
             string file = Path.Combine(stamped, "prof", "Outlook note" + extension);
-            if (extension == ".pst")
+            if (extension == ".msg")
             {
                 using (MsgReader.Outlook.Storage.Message msg = new MsgReader.Outlook.Storage.Message(file))
                 {
                     Assert.Equal("Outlook note", msg.Subject);
                     Assert.Contains("Body of the outlook note.", msg.BodyText);
                 }
-            }
-            else if (extension == ".msg")
-            {
-                byte[] emlx = File.ReadAllBytes(file);
-                string count = Encoding.ASCII.GetString(emlx, 0, Array.IndexOf(emlx, (byte)'\n'));
-                MimeMessage message = MimeMessage.Load(new MemoryStream(emlx, count.Length + 1, int.Parse(count)));
-                Assert.Equal("Outlook note", message.Subject);
-                Assert.EndsWith("</plist>\n", Encoding.UTF8.GetString(emlx));
             }
             else if (extension == ".eml")
             {
@@ -118,14 +112,31 @@ namespace LanlaNia.Tests
             }
         }
 
+        // A destination removed after it was chosen makes the run fail: the failure is shown and
+        // the form can be used again.
         [Fact]
-        public void ConvertWithNoDestinationAsksForOne()
+        public void ConvertWithNoDestinationAsksForOneAndAFailedRunIsShown()
         {
+            string output = Ui.TempFolder();
             Ui.Program(Ui.Choose(Mail.Profile(), true), InSaveData(new[]
             {
                 Ui.On<SaveData>(saveData => Ui.Click(saveData, "btnConvert_Click")),
                 Ui.Answer(DialogResult.OK, "Please select destination folder."),
                 Ui.On<SaveData>(saveData => Assert.True(Ui.Get<Button>(saveData, "btnConvert").Enabled)),
+            }, Browse(output), new[]
+            {
+                Ui.On<SaveData>(saveData =>
+                {
+                    Directory.Delete(Directory.GetDirectories(output).Single());
+                    Ui.Click(saveData, "btnConvert_Click");
+                }),
+                Ui.Answer(DialogResult.Yes, DemoQuestion),
+                Ui.Answer(DialogResult.OK, text => Assert.Contains("Thunderbird Profile.pst", text)),
+                Ui.On<SaveData>(saveData =>
+                {
+                    Assert.True(Ui.Get<Button>(saveData, "btnConvert").Enabled);
+                    Assert.False(Ui.Get<Panel>(saveData, "MainPanel").Visible);
+                }),
             }));
         }
 
@@ -145,16 +156,36 @@ namespace LanlaNia.Tests
             Assert.DoesNotContain("prof\\Inbox.sbd\\Work", pst.Keys);
         }
 
+        // Yes stops the run, which writes nothing more once the form is closed.
         [Fact]
-        public void CancelAsksAndClosesOnlyOnYes()
+        public void CancelWhileConvertingAsksAndOnYesStopsTheRunAndCloses()
         {
-            Ui.Program(Ui.Choose(Mail.Profile(), true),
+            const string Question = "The process is in progress! Do you want to stop the process?";
+            string output = Ui.TempFolder();
+            DateTime closed = DateTime.MaxValue;
+            int written = 0;
+            Func<int> count = () => Directory.GetFiles(output, "*.eml", SearchOption.AllDirectories).Length;
+            Ui.Program(Ui.Choose(Mail.Many(), true),
                 Ui.On<Form1>(form => Ui.Click(form, "save_button_Click")),
+                Ui.Until(() => Ui.Open<SaveData>() != null && Ui.Get<List<TreeNode>>(Ui.Open<SaveData>(), "checkableNodes").Count > 0),
+                Ui.On<SaveData>(saveData => Ui.Click(saveData, "browseSaveFolder")),
+                Ui.Pick(output),
+                Ui.On<SaveData>(saveData =>
+                {
+                    Ui.Get<RadioButton>(saveData, "rbNemlx").Checked = true;
+                    Ui.Click(saveData, "btnConvert_Click");
+                }),
+                Ui.Answer(DialogResult.Yes, DemoQuestion),
                 Ui.On<SaveData>(saveData => Ui.Click(saveData, "btnCancel_Click")),
-                Ui.Answer(DialogResult.No, "The process is in progress! Do you want to stop the process?"),
+                Ui.Answer(DialogResult.No, Question),
                 Ui.On<SaveData>(saveData => Ui.Click(saveData, "btnCancel_Click")),
-                Ui.Answer(DialogResult.Yes, "The process is in progress! Do you want to stop the process?"),
-                Ui.Until(() => Ui.Open<SaveData>() == null));
+                Ui.Answer(DialogResult.Yes, Question),
+                Ui.Until(() => Ui.Open<SaveData>() == null && (closed = DateTime.Now) != DateTime.MaxValue),
+                Ui.Until(() => DateTime.Now > closed.AddSeconds(1) && (written = count()) >= 0),
+                Ui.Until(() => DateTime.Now > closed.AddSeconds(3)));
+
+            Assert.Equal(written, count());
+            Assert.InRange(written, 1, 200 * 20 - 1);
         }
 
         [Fact]

@@ -151,6 +151,11 @@ namespace LanlaNia.Tests
         /// <summary>Answers the message box that is open, after checking its text.</summary>
         public static Func<bool> Answer(DialogResult result, string expected)
         {
+            return Answer(result, text => Assert.Equal(expected, text));
+        }
+
+        public static Func<bool> Answer(DialogResult result, Action<string> check)
+        {
             return () =>
             {
                 Form box = Dialog();
@@ -158,7 +163,7 @@ namespace LanlaNia.Tests
                 {
                     return false;
                 }
-                Assert.Equal(expected, Get<string>(box, "msgbox_text"));
+                check(Get<string>(box, "msgbox_text"));
                 box.DialogResult = result;
                 return true;
             };

@@ -466,11 +466,12 @@ namespace LanlaNia
 		}
 		
 		/// <summary>
-		/// Wired to emlbrowse_button ("Submit"); the caller reads the chosen values from the
-		/// properties after the form closes.
+		/// Wired to emlbrowse_button ("Submit"); it closes the form with DialogResult.OK, and only
+		/// then does the caller read the chosen values from the properties.
 		/// </summary>
 		void submit_button_Click(object sender, EventArgs e)
 		{
+			DialogResult = System.Windows.Forms.DialogResult.OK;
 			Close();
 		}
 		

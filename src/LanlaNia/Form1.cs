@@ -100,9 +100,13 @@ namespace LanlaNia
 			BrowseFileDialog dialog = new BrowseFileDialog();
 			dialog.fsFolderLocation = fsFolderLocation;
 			dialog.tempLocation = tempLocation;
-			dialog.EMLFileList = EMLFileList;
+			// A copy, so files picked before Back leave this list as it was.
+			dialog.EMLFileList = EMLFileList == null ? null : new List<string>(EMLFileList);
 			dialog.selection_mode = selection_mode;
-			dialog.ShowDialog(this);
+			if (dialog.ShowDialog(this) != DialogResult.OK)
+			{
+				return;
+			}
 			fsFolderLocation = dialog.fsFolderLocation;
 			tempLocation = dialog.tempLocation;
 			EMLFileList = dialog.EMLFileList;

@@ -752,8 +752,8 @@ namespace LanlaNia
                                             EmptyDirectory(tempFolder);
                                         }
                                         System.IO.Directory.CreateDirectory(tempFolder);
-                                        // Opened read-only; the stream is not closed in this
-                                        // method.
+                                        // Opened read-only, and closed once its messages are
+                                        // read.
                                         FileStream fileStream = new FileStream(tn.TreePath, FileMode.Open, FileAccess.Read);
                                         Aspose.Email.Storage.Mbox.MboxrdStorageReader r = new Aspose.Email.Storage.Mbox.MboxrdStorageReader(fileStream, false);
                                         int item = 0;
@@ -792,6 +792,7 @@ namespace LanlaNia
                                             message1 = r.ReadNextMessage();
                                             item++;
                                         }
+                                        fileStream.Close();
                                         if (lb_accountname.InvokeRequired)
                                         {
                                             MethodInvoker button = delegate { progressBar1.Style = ProgressBarStyle.Blocks; };
@@ -803,8 +804,9 @@ namespace LanlaNia
                                         }
                                     }
                                 }
-                                catch
+                                catch (Exception e)
                                 {
+                                    System.Windows.Forms.MessageBox.Show(e.Message);
                                 }
                             }
                         }
@@ -881,6 +883,7 @@ namespace LanlaNia
                                     message1 = r.ReadNextMessage();
                                     item++;
                                 }
+                                fileStream.Close();
                             }
                             if (lb_accountname.InvokeRequired)
                             {
@@ -926,8 +929,20 @@ namespace LanlaNia
                     System.Windows.Forms.MessageBox.Show(Dict.progress_c1, pd.pd_title);
                 }
             }
-            catch
+            catch (Exception e)
             {
+                // A failed upload is reported, and the form is given back as at the end of a run.
+                MethodInvoker button = delegate
+                {
+                    panel1.Visible = false;
+                    loadingCircle1.Active = false;
+                    btn_quit.Enabled = true;
+                    folderTreeView.Enabled = true;
+                    gb_logon.Enabled = true;
+                    gb_import_folder.Enabled = true;
+                    System.Windows.Forms.MessageBox.Show(e.Message, pd.pd_title);
+                };
+                btn_quit.Invoke(button);
             }
             
         }
@@ -1041,13 +1056,14 @@ namespace LanlaNia
                 message.SetExtendedProperty(EPropDef, 1);
                 try
                 {
-                    // A failed save is swallowed, so the caller cannot tell an uploaded message
-                    // from a skipped one.
+                    // A failed save is shown, as any other failure here is, and the next message
+                    // is uploaded.
                     message.Save(folderid);
 
                 }
                 catch (Exception e)
                 {
+                    System.Windows.Forms.MessageBox.Show(e.Message);
                 }
                 message = null;
             }

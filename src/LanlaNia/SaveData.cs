@@ -455,6 +455,7 @@ namespace LanlaNia
                         CreatePST(getPSTPath(selectedFolderPath_), DestinationStoreName);
                         foreach (folder_tree_node folderNode in FolderList)
                         {
+                            if (operationResult == 1) break;
                             if (folderNode.type == "KThunderbirdProfile")
                             {
                                 if (CheckNodeStatus(folderNode.TreePath))
@@ -523,6 +524,7 @@ namespace LanlaNia
                                                 int counter = filecount;
                                                 foreach (FileInfo theFile in folderDirectory.GetFiles())
                                                 {
+                                                    if (operationResult == 1) break;
                                                     i++;
                                                     string extension = theFile.Extension.ToLower();
                                                     try
@@ -566,8 +568,9 @@ namespace LanlaNia
                                                             }
                                                         }
                                                     }
-                                                    catch
+                                                    catch (System.Exception readError)
                                                     {
+                                                        MessageBox.Show(readError.Message);
                                                     }
                                                 }
                                             }
@@ -593,6 +596,7 @@ namespace LanlaNia
                                             int messageIndex = 0;
                                             while (true)
                                             {
+                                                if (operationResult == 1) break;
                                                 Aspose.Email.MailMessage mboxMessage = mboxReader.ReadNextMessage();
                                                 if (mboxMessage != null)
                                                 {
@@ -618,6 +622,7 @@ namespace LanlaNia
                                                     break;
                                                 }
                                             }
+                                            mboxStream.Close();
                                             if (lblProgress.InvokeRequired)
                                             {
                                                 lblProgress.Invoke(new MethodInvoker(delegate { progressBar.Style = ProgressBarStyle.Blocks; }));
@@ -674,6 +679,7 @@ namespace LanlaNia
                                     Aspose.Email.MailMessage message;
                                     while (true)
                                     {
+                                        if (operationResult == 1) break;
                                         message = reader.ReadNextMessage();
                                         if (message != null)
                                         {
@@ -698,6 +704,7 @@ namespace LanlaNia
                                         }
                                         ix++;
                                     }
+                                    fs.Close();
                                 }
                                 if (lblProgress.InvokeRequired)
                                 {
@@ -716,6 +723,7 @@ namespace LanlaNia
                     {
                         foreach (folder_tree_node folderNode in FolderList)
                         {
+                            if (operationResult == 1) break;
                             if (folderNode.type == "KThunderbirdProfile")
                             {
                                 if (CheckNodeStatus(folderNode.TreePath))
@@ -772,6 +780,7 @@ namespace LanlaNia
                                                 int counter = filecount;
                                                 foreach (FileInfo theFile in folderDirectory.GetFiles())
                                                 {
+                                                    if (operationResult == 1) break;
                                                     i++;
                                                     string extension = theFile.Extension.ToLower();
                                                     try
@@ -812,11 +821,11 @@ namespace LanlaNia
                                                                 // handlers further down.
                                                                 if (saveType == "WILDCARD")
                                                                 {
-                                                                    mapiMessage.Save(localPath + "\\" + MessageSubject + ".pst");
+                                                                    mapiMessage.Save(localPath + "\\" + MessageSubject + ".msg");
                                                                 }
                                                                 else if (saveType == "MSGU")
                                                                 {
-                                                                    mapiMessage.Save(localPath + "\\" + MessageSubject + ".msg", Aspose.Email.SaveOptions.CreateSaveOptions(Aspose.Email.MailMessageSaveType.EmlxFormat));
+                                                                    mapiMessage.Save(localPath + "\\" + MessageSubject + ".msg", Aspose.Email.SaveOptions.CreateSaveOptions(Aspose.Email.MailMessageSaveType.OutlookMessageFormatUnicode));
                                                                 }
                                                                 else if (saveType == "NEMLX")
                                                                 {
@@ -867,6 +876,7 @@ namespace LanlaNia
                                             int messageIndex = 0;
                                             while (true)
                                             {
+                                                if (operationResult == 1) break;
                                                 Aspose.Email.MailMessage mboxMessage = mboxReader.ReadNextMessage();
                                                 if (mboxMessage != null)
                                                 {
@@ -887,11 +897,11 @@ namespace LanlaNia
                                                     {
                                                         if (saveType == "WILDCARD")
                                                         {
-                                                            mapiMessage.Save(localPath + "\\" + MessageSubject + ".pst");
+                                                            mapiMessage.Save(localPath + "\\" + MessageSubject + ".msg");
                                                         }
                                                         else if (saveType == "MSGU")
                                                         {
-                                                            mapiMessage.Save(localPath + "\\" + MessageSubject + ".msg", Aspose.Email.SaveOptions.CreateSaveOptions(Aspose.Email.MailMessageSaveType.EmlxFormat));
+                                                            mapiMessage.Save(localPath + "\\" + MessageSubject + ".msg", Aspose.Email.SaveOptions.CreateSaveOptions(Aspose.Email.MailMessageSaveType.OutlookMessageFormatUnicode));
                                                         }
                                                         else if (saveType == "NEMLX")
                                                         {
@@ -920,6 +930,7 @@ namespace LanlaNia
                                                     break;
                                                 }
                                             }
+                                            mboxStream.Close();
                                             if (lblProgress.InvokeRequired)
                                             {
                                                 lblProgress.Invoke(new MethodInvoker(delegate { progressBar.Style = ProgressBarStyle.Blocks; }));
@@ -972,6 +983,7 @@ namespace LanlaNia
                                     Aspose.Email.MailMessage message;
                                     while (true)
                                     {
+                                        if (operationResult == 1) break;
                                         message = reader.ReadNextMessage();
                                         if (message != null)
                                         {
@@ -992,11 +1004,11 @@ namespace LanlaNia
                                             {
                                                 if (saveType == "WILDCARD")
                                                 {
-                                                    mapiMessage.Save(localPath + "\\" + MessageSubject + ".pst");
+                                                    mapiMessage.Save(localPath + "\\" + MessageSubject + ".msg");
                                                 }
                                                 else if (saveType == "MSGU")
                                                 {
-                                                    mapiMessage.Save(localPath + "\\" + MessageSubject + ".msg", Aspose.Email.SaveOptions.CreateSaveOptions(Aspose.Email.MailMessageSaveType.EmlxFormat));
+                                                    mapiMessage.Save(localPath + "\\" + MessageSubject + ".msg", Aspose.Email.SaveOptions.CreateSaveOptions(Aspose.Email.MailMessageSaveType.OutlookMessageFormatUnicode));
                                                 }
                                                 else if (saveType == "NEMLX")
                                                 {
@@ -1026,6 +1038,7 @@ namespace LanlaNia
                                         }
                                         ix++;
                                     }
+                                    fs.Close();
                                 }
                                 if (lblProgress.InvokeRequired)
                                 {
@@ -1038,6 +1051,14 @@ namespace LanlaNia
                             }
                         }
                     }
+                }
+                // A run stopped by closing the form ends here: the store is released and the form,
+                // kept open by SaveData_FormClosing until now, is closed.
+                if (operationResult == 1)
+                {
+                    ReleaseStore();
+                    btnConvert.Invoke(new MethodInvoker(delegate { btnConvert.Enabled = true; Close(); }));
+                    return;
                 }
                 // The UI is restored and the completion message is shown before the store is
                 // released. The message box inside Invoke blocks the worker until it is closed.
@@ -1065,12 +1086,21 @@ namespace LanlaNia
                     lblProgress.Text = "Thank you for using this software";
                     MessageBox.Show("Thank you for using this software", pd.pd_title);
                 }
-                // The PST is disposed only at the end of a run. For the file-export formats stor
-                // is never opened here, and any exception from Dispose is caught.
+                // The PST is disposed at the end of a run, or when it stops or fails. For the
+                // file-export formats stor is never opened here, and any exception from Dispose is
+                // caught.
                 ReleaseStore();
             }
-            catch
+            catch (System.Exception loadError)
             {
+                ReleaseStore();
+                btnConvert.Invoke(new MethodInvoker(delegate {
+                    MainPanel.Visible = false;
+                    loadingCircle.Active = false;
+                    btnConvert.Enabled = true;
+                    folderTreeView.Enabled = true;
+                    MessageBox.Show(loadError.Message, pd.pd_title);
+                }));
             }
         }
 
@@ -1603,9 +1633,9 @@ namespace LanlaNia
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public static string ConvertHtmlToText(string source)
         {
-            string result = source.Replace("/r", " ");
-            result = result.Replace("/n", " ");
-            result = result.Replace("/t", string.Empty);
+            string result = source.Replace("\r", " ");
+            result = result.Replace("\n", " ");
+            result = result.Replace("\t", string.Empty);
             result =
                 System.Text.RegularExpressions.Regex.Replace(result,
                 @"( )+", " ");
@@ -1658,23 +1688,23 @@ namespace LanlaNia
                 System.Text.RegularExpressions.RegexOptions.IgnoreCase);
             result =
                 System.Text.RegularExpressions.Regex.Replace(result,
-                @"<( )*br( )*>", "/r",
+                @"<( )*br( )*>", "\r",
                 System.Text.RegularExpressions.RegexOptions.IgnoreCase);
             result =
                 System.Text.RegularExpressions.Regex.Replace(result,
-                @"<( )*li( )*>", "/r",
+                @"<( )*li( )*>", "\r",
                 System.Text.RegularExpressions.RegexOptions.IgnoreCase);
             result =
                 System.Text.RegularExpressions.Regex.Replace(result,
-                @"<( )*div([^>])*>", "/r/r",
+                @"<( )*div([^>])*>", "\r\r",
                 System.Text.RegularExpressions.RegexOptions.IgnoreCase);
             result =
                 System.Text.RegularExpressions.Regex.Replace(result,
-                @"<( )*tr([^>])*>", "/r/r",
+                @"<( )*tr([^>])*>", "\r\r",
                 System.Text.RegularExpressions.RegexOptions.IgnoreCase);
             result =
                 System.Text.RegularExpressions.Regex.Replace(result,
-                @"<( )*p([^>])*>", "/r/r",
+                @"<( )*p([^>])*>", "\r\r",
                 System.Text.RegularExpressions.RegexOptions.IgnoreCase);
             // Every remaining tag is removed here, so only text and entities are left for the
             // replacements that follow.
@@ -1684,7 +1714,7 @@ namespace LanlaNia
                 System.Text.RegularExpressions.RegexOptions.IgnoreCase);
             result =
                 System.Text.RegularExpressions.Regex.Replace(result,
-                @"&bnsp;", " ",
+                @"&nbsp;", " ",
                 System.Text.RegularExpressions.RegexOptions.IgnoreCase);
             result =
                 System.Text.RegularExpressions.Regex.Replace(result,
@@ -1700,11 +1730,11 @@ namespace LanlaNia
                 System.Text.RegularExpressions.RegexOptions.IgnoreCase);
             result =
                 System.Text.RegularExpressions.Regex.Replace(result,
-                @"&apos;", "/'",
+                @"&apos;", "'",
                 System.Text.RegularExpressions.RegexOptions.IgnoreCase);
             result =
                 System.Text.RegularExpressions.Regex.Replace(result,
-                @"&quot;", "/\"",
+                @"&quot;", "\"",
                 System.Text.RegularExpressions.RegexOptions.IgnoreCase);
             result =
                 System.Text.RegularExpressions.Regex.Replace(result,
@@ -1716,7 +1746,7 @@ namespace LanlaNia
                 System.Text.RegularExpressions.RegexOptions.IgnoreCase);
             result =
                 System.Text.RegularExpressions.Regex.Replace(result,
-                @"’", "/'",
+                @"’", "'",
                 System.Text.RegularExpressions.RegexOptions.IgnoreCase);
             result =
                 System.Text.RegularExpressions.Regex.Replace(result,
@@ -1732,19 +1762,19 @@ namespace LanlaNia
                 System.Text.RegularExpressions.RegexOptions.IgnoreCase);
             result =
                 System.Text.RegularExpressions.Regex.Replace(result,
-                @"“", "/\"",
+                @"“", "\"",
                 System.Text.RegularExpressions.RegexOptions.IgnoreCase);
             result =
                 System.Text.RegularExpressions.Regex.Replace(result,
-                @"”", "/\"",
+                @"”", "\"",
                 System.Text.RegularExpressions.RegexOptions.IgnoreCase);
             result =
                 System.Text.RegularExpressions.Regex.Replace(result,
-                @"«", "/\"",
+                @"«", "\"",
                 System.Text.RegularExpressions.RegexOptions.IgnoreCase);
             result =
                 System.Text.RegularExpressions.Regex.Replace(result,
-                @"»", "/\"",
+                @"»", "\"",
                 System.Text.RegularExpressions.RegexOptions.IgnoreCase);
             result =
                 System.Text.RegularExpressions.Regex.Replace(result,
@@ -1767,7 +1797,7 @@ namespace LanlaNia
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public string RemoveSpecialCharacters(string str)
         {
-            return Regex.Replace(str, "([^a-zA-Z0-9@.-^x]+)", " ", RegexOptions.Compiled);
+            return Regex.Replace(str, "([^a-zA-Z0-9@.\\-^x]+)", " ", RegexOptions.Compiled);
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -1882,6 +1912,13 @@ namespace LanlaNia
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void SaveData_FormClosing(object sender, FormClosingEventArgs e)
         {
+            // While a run is going (Convert is disabled) the form stays open and the run is told to
+            // stop; LoadData closes the form once it has stopped.
+            if (!btnConvert.Enabled)
+            {
+                operationResult = 1;
+                e.Cancel = true;
+            }
             try
             {
                 if ((t.ThreadState).ToString() == (ThreadState.Running).ToString() && t !=null)
