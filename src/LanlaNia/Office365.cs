@@ -940,6 +940,7 @@ namespace LanlaNia
                     folderTreeView.Enabled = true;
                     gb_logon.Enabled = true;
                     gb_import_folder.Enabled = true;
+                    progressBar1.Style = ProgressBarStyle.Blocks;
                     System.Windows.Forms.MessageBox.Show(e.Message, pd.pd_title);
                 };
                 btn_quit.Invoke(button);

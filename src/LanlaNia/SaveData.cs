@@ -1099,6 +1099,7 @@ namespace LanlaNia
                     loadingCircle.Active = false;
                     btnConvert.Enabled = true;
                     folderTreeView.Enabled = true;
+                    progressBar.Style = ProgressBarStyle.Blocks;
                     MessageBox.Show(loadError.Message, pd.pd_title);
                 }));
             }
