@@ -80,11 +80,9 @@ namespace LanlaNia
         private string tempPathValue;
 
         public System.Windows.Forms.TreeView treeView {
-            [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get {
                 return treeViewControl;
             }
-            [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             set {
                 treeViewControl = value;
             }
@@ -92,12 +90,10 @@ namespace LanlaNia
 
         public string SoftwareAs
         {
-            [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get
             {
                 return softwareAs;
             }
-            [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             set
             {
                 softwareAs = value;
@@ -106,12 +102,10 @@ namespace LanlaNia
 
         public string DestinationStoreName
         {
-            [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get
             {
                 return destinationStoreName;
             }
-            [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             set
             {
                 destinationStoreName = value;
@@ -120,12 +114,10 @@ namespace LanlaNia
 
         public string SourceOSTPath
         {
-            [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get
             {
                 return sourceOstPath;
             }
-            [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             set
             {
                 sourceOstPath = value;
@@ -134,12 +126,10 @@ namespace LanlaNia
 
         public System.Collections.Generic.List<folder_tree_node> FolderList
         {
-            [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get
             {
                 return folderList;
             }
-            [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             set
             {
                 folderList = value;
@@ -148,12 +138,10 @@ namespace LanlaNia
 
         public System.Collections.Generic.List<string> EMLFileList
         {
-            [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get
             {
                 return emlFileList;
             }
-            [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             set
             {
                 emlFileList = value;
@@ -162,12 +150,10 @@ namespace LanlaNia
 
         public Product pd
         {
-            [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get
             {
                 return product;
             }
-            [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             set
             {
                 product = value;
@@ -176,12 +162,10 @@ namespace LanlaNia
 
         public bool subFolder
         {
-            [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get
             {
                 return subFolderFlag;
             }
-            [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             set
             {
                 subFolderFlag = value;
@@ -190,19 +174,16 @@ namespace LanlaNia
 
         public string tempPath
         {
-            [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get
             {
                 return tempPathValue;
             }
-            [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             set
             {
                 tempPathValue = value;
             }
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public SaveData()
         {
             saveType = "KT";
@@ -212,7 +193,6 @@ namespace LanlaNia
             InitializeComponent();
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void Form_MouseDown(object sender, MouseEventArgs e)
         {
             IsMove = true;
@@ -221,13 +201,11 @@ namespace LanlaNia
             op = new Point(e.X, e.Y);
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void Form_MouseUp(object sender, MouseEventArgs e)
         {
             IsMove = false;
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void Form_MouseMove(object sender, MouseEventArgs e)
         {
             if (IsMove)
@@ -237,7 +215,6 @@ namespace LanlaNia
             }
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private Boolean COMCheck()
         {
             System.Type objInstance = null;
@@ -284,7 +261,6 @@ namespace LanlaNia
             return !(objInstance == null);
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void btnConvert_Click(object sender, EventArgs e)
         {
             try
@@ -336,7 +312,6 @@ namespace LanlaNia
             }
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private bool CheckNodeStatus(string folderPath)
         {
             bool status = false;
@@ -361,7 +336,6 @@ namespace LanlaNia
             return status;
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private bool CheckChildNodes(TreeNode treeNode, bool check)
         {
             // A leaf returns false. Nothing in this method returns true, so the loop always visits
@@ -380,7 +354,6 @@ namespace LanlaNia
             return false;
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void folderTreeView_AfterCheck(object sender, TreeViewEventArgs e)
         {
             // BeginUpdate and EndUpdate bracket the cascade, so the tree repaints once instead of
@@ -397,7 +370,6 @@ namespace LanlaNia
             folderTreeView.Invoke(new MethodInvoker(delegate { folderTreeView.EndUpdate(); }));
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void DeleteDirectoryContents(string directory)
         {
             try
@@ -420,7 +392,6 @@ namespace LanlaNia
             }
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public void LoadData(object sender, DoWorkEventArgs doWorkEventArgs)
         {
             DestinationStoreName = "Thunderbird Profile";
@@ -1105,21 +1076,18 @@ namespace LanlaNia
             }
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private static string RemoveInvalidFileNameChars(string str)
         {
             return System.IO.Path.GetInvalidFileNameChars()
               .Aggregate(str, (current, c) => current.Replace(c.ToString(), string.Empty));
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private string CleanFolderName(string folderName)
         {
             folderName = folderName.Replace(":", "");
             return folderName.Replace("\\", string.Empty);
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public bool ByteArrayToFile(string _FileName, byte[] _ByteArray)
         {
             // FileMode.Create replaces an existing file. The method returns false after any error,
@@ -1145,7 +1113,6 @@ namespace LanlaNia
             return false;
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public string initFolder(string FolderPath)
         {
             try
@@ -1193,7 +1160,6 @@ namespace LanlaNia
             return TFFolder.RetrieveFullPath();
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public void CreatePST(string Path, string PSTStoreName)
         {
             // A new file is created as a Unicode PST; an existing file is opened for writing and
@@ -1224,7 +1190,6 @@ namespace LanlaNia
             }
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public void ReleaseStore()
         {
             try
@@ -1236,7 +1201,6 @@ namespace LanlaNia
             }
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public string AddFolder(string folderPath, string FolderType)
         {
             string[] PathSplitInfo = folderPath.Split(Path.DirectorySeparatorChar);
@@ -1330,7 +1294,6 @@ namespace LanlaNia
             return rootfldr;
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private string BuildMimeFile(string TFFileName, string reserved, string bodyText, string bodyFormat, string attachmentList, string fromList, string toList, string ccList, string bccList, string dateText, string subject)
         {
             string attachmentName = "";
@@ -1606,7 +1569,6 @@ namespace LanlaNia
             return TFFileName;
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private static string ReadFileWithoutNulls(string fileName)
         {
             StreamReader reader;
@@ -1631,7 +1593,6 @@ namespace LanlaNia
             return content;
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public static string ConvertHtmlToText(string source)
         {
             string result = source.Replace("\r", " ");
@@ -1795,13 +1756,11 @@ namespace LanlaNia
             return result;
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public string RemoveSpecialCharacters(string str)
         {
             return Regex.Replace(str, "([^a-zA-Z0-9@.\\-^x]+)", " ", RegexOptions.Compiled);
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private string DecodeBase64(string SenderEmailAddress)
         {
             // Input that is not valid base64 throws FormatException; the decoded bytes are read as
@@ -1810,7 +1769,6 @@ namespace LanlaNia
             return Encoding.UTF8.GetString(decodedBytes);
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private static string FirstElementToString(object value)
         {
             // A null value gives an empty string. Any other value must be an object array with at
@@ -1823,7 +1781,6 @@ namespace LanlaNia
             return items[0].ToString();
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public TreeNode GetNodeFromPath(TreeNodeCollection nodes, string path)
         {
             TreeNode node = null;
@@ -1840,7 +1797,6 @@ namespace LanlaNia
             return null;
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void browseSaveFolder(object sender, EventArgs e)
         {
             FolderBrowserDialog folderBrowser = new FolderBrowserDialog();
@@ -1866,7 +1822,6 @@ namespace LanlaNia
             }
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public string getPSTPath(string SelectedFolder)
         {
             // The file is named after DestinationStoreName, which LoadData sets before calling
@@ -1886,7 +1841,6 @@ namespace LanlaNia
             return pstPath;
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void btnCancel_Click(object sender, EventArgs e)
         {
             DialogResult dialogResult = MessageBox.Show("The process is in progress! Do you want to stop the process?", pd.pd_title, MessageBoxButtons.YesNo);
@@ -1910,7 +1864,6 @@ namespace LanlaNia
             }
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void SaveData_FormClosing(object sender, FormClosingEventArgs e)
         {
             // While a run is going (Convert is disabled) the form stays open and the run is told to
@@ -1933,7 +1886,6 @@ namespace LanlaNia
             }
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         int GetFormatCode(string S, string S1)
         {
             int c = 0;
@@ -2014,7 +1966,6 @@ namespace LanlaNia
             return c;
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void BuildFolderTree(string file)
         {
             int imageIndex = 10;
@@ -2119,13 +2070,11 @@ namespace LanlaNia
             }
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void CloseForm(object sender, EventArgs e)
         {
             Close();
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void SaveData_Load(object sender, EventArgs e)
         {
             // The default matches rbPst, which starts out checked, so a run without any radio
@@ -2142,7 +2091,6 @@ namespace LanlaNia
             }
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public void LoadFolderTreeData(object sender, DoWorkEventArgs doWorkEventArgs)
         {
             // The tree is built on the UI thread through Invoke. The two-second sleep therefore
@@ -2160,50 +2108,42 @@ namespace LanlaNia
             folderTreeView.ExpandAll();
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void rbPst_CheckedChanged(object sender, EventArgs e)
         {
             saveType = "KT";
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void rbNemlx_CheckedChanged(object sender, EventArgs e)
         {
             saveType = "NEMLX";
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void rbMsgu_CheckedChanged(object sender, EventArgs e)
         {
             saveType = "MSGU";
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void rbWildcard_CheckedChanged(object sender, EventArgs e)
         {
             // Both MSG radio buttons set the same save type, so they produce the same output.
             saveType = "WILDCARD";
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void rbHtml_CheckedChanged(object sender, EventArgs e)
         {
             saveType = "MSG";
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void rbEmlx_CheckedChanged(object sender, EventArgs e)
         {
             saveType = "EMLX";
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void rbWildcardUnicode_CheckedChanged(object sender, EventArgs e)
         {
             saveType = "WILDCARD";
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void chkPstType_CheckedChanged(object sender, EventArgs e)
         {
             if (chkPstType.Checked)
@@ -2216,7 +2156,6 @@ namespace LanlaNia
             }
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         protected override void Dispose(bool disposing)
         {
             // The designer container is disposed here; the PST store is released separately by
@@ -2228,7 +2167,6 @@ namespace LanlaNia
             base.Dispose(disposing);
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void InitializeComponent()
         {
             this.components = new System.ComponentModel.Container();

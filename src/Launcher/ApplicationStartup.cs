@@ -5,7 +5,6 @@ namespace Launcher
 {
     internal static class ApplicationStartup
     {
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         [STAThread]
         static void Main() 
         { 
