@@ -77,10 +77,10 @@ namespace LanlaNia.Tests
         }
 
         [Theory]
-        [InlineData("rbWildcard", ".msg")]
-        [InlineData("rbWildcardUnicode", ".msg")]
+        [InlineData("rbMsg", ".msg")]
+        [InlineData("rbMsgUnicode", ".msg")]
         [InlineData("rbMsgu", ".msg")]
-        [InlineData("rbNemlx", ".eml")]
+        [InlineData("rbEml", ".eml")]
         [InlineData("rbHtml", ".html")]
         public void EachFileFormatWritesAFilePerMessageNamedAfterItsSubject(string radio, string extension)
         {
@@ -172,7 +172,7 @@ namespace LanlaNia.Tests
                 Ui.Pick(output),
                 Ui.On<SaveData>(saveData =>
                 {
-                    Ui.Get<RadioButton>(saveData, "rbNemlx").Checked = true;
+                    Ui.Get<RadioButton>(saveData, "rbEml").Checked = true;
                     Ui.Click(saveData, "btnConvert_Click");
                 }),
                 Ui.Answer(DialogResult.Yes, DemoQuestion),

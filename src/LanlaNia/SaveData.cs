@@ -57,11 +57,11 @@ namespace LanlaNia
         private System.Windows.Forms.ImageList imageList;
         private System.Windows.Forms.RadioButton rbMsgu;
         private System.Windows.Forms.RadioButton rbHtml;
-        private System.Windows.Forms.RadioButton rbWildcard;
-        private System.Windows.Forms.RadioButton rbNemlx;
+        private System.Windows.Forms.RadioButton rbMsg;
+        private System.Windows.Forms.RadioButton rbEml;
         private System.Windows.Forms.RadioButton rbPst;
         private System.Windows.Forms.LinkLabel lnkSaveOptions;
-        private System.Windows.Forms.RadioButton rbWildcardUnicode;
+        private System.Windows.Forms.RadioButton rbMsgUnicode;
         private System.Windows.Forms.Label lblPstType;
         private System.Windows.Forms.ComboBox cbxpstTypes;
         private System.Windows.Forms.CheckBox chkPstType;
@@ -690,7 +690,7 @@ namespace LanlaNia
                     }
                     // The file-export formats share one pass. Each message is saved under the
                     // chosen output folder instead of being added to a PST.
-                    if (saveType == "WILDCARD" || saveType == "EML" || saveType == "MSG" || saveType == "EMLX" || saveType == "MSGU" || saveType == "NEMLX")
+                    if (saveType == "MSG" || saveType == "EML" || saveType == "HTML" || saveType == "EMLX" || saveType == "MSGU")
                     {
                         foreach (folder_tree_node folderNode in FolderList)
                         {
@@ -790,7 +790,7 @@ namespace LanlaNia
                                                                 // saveType picks the file extension and save
                                                                 // options. The values are set by the radio button
                                                                 // handlers further down.
-                                                                if (saveType == "WILDCARD")
+                                                                if (saveType == "MSG")
                                                                 {
                                                                     mapiMessage.Save(localPath + "\\" + MessageSubject + ".msg");
                                                                 }
@@ -798,11 +798,11 @@ namespace LanlaNia
                                                                 {
                                                                     mapiMessage.Save(localPath + "\\" + MessageSubject + ".msg", Aspose.Email.SaveOptions.CreateSaveOptions(Aspose.Email.MailMessageSaveType.OutlookMessageFormatUnicode));
                                                                 }
-                                                                else if (saveType == "NEMLX")
+                                                                else if (saveType == "EML")
                                                                 {
                                                                     mapiMessage.Save(localPath + "\\" + MessageSubject + ".eml", Aspose.Email.SaveOptions.CreateSaveOptions(Aspose.Email.MailMessageSaveType.EmlFormat));
                                                                 }
-                                                                else if (saveType == "MSG")
+                                                                else if (saveType == "HTML")
                                                                 {
                                                                     mapiMessage.Save(localPath + "\\" + MessageSubject + ".html", Aspose.Email.SaveOptions.CreateSaveOptions(Aspose.Email.MailMessageSaveType.HtmlFormat));
                                                                 }
@@ -866,7 +866,7 @@ namespace LanlaNia
                                                     MessageSubject = RemoveInvalidFileNameChars(MessageSubject);
                                                     try
                                                     {
-                                                        if (saveType == "WILDCARD")
+                                                        if (saveType == "MSG")
                                                         {
                                                             mapiMessage.Save(localPath + "\\" + MessageSubject + ".msg");
                                                         }
@@ -874,11 +874,11 @@ namespace LanlaNia
                                                         {
                                                             mapiMessage.Save(localPath + "\\" + MessageSubject + ".msg", Aspose.Email.SaveOptions.CreateSaveOptions(Aspose.Email.MailMessageSaveType.OutlookMessageFormatUnicode));
                                                         }
-                                                        else if (saveType == "NEMLX")
+                                                        else if (saveType == "EML")
                                                         {
                                                             mapiMessage.Save(localPath + "\\" + MessageSubject + ".eml", Aspose.Email.SaveOptions.CreateSaveOptions(Aspose.Email.MailMessageSaveType.EmlFormat));
                                                         }
-                                                        else if (saveType == "MSG")
+                                                        else if (saveType == "HTML")
                                                         {
                                                             mapiMessage.Save(localPath + "\\" + MessageSubject + ".html", Aspose.Email.SaveOptions.CreateSaveOptions(Aspose.Email.MailMessageSaveType.HtmlFormat));
                                                         }
@@ -973,7 +973,7 @@ namespace LanlaNia
                                             MessageSubject = RemoveInvalidFileNameChars(MessageSubject);
                                             try
                                             {
-                                                if (saveType == "WILDCARD")
+                                                if (saveType == "MSG")
                                                 {
                                                     mapiMessage.Save(localPath + "\\" + MessageSubject + ".msg");
                                                 }
@@ -981,11 +981,11 @@ namespace LanlaNia
                                                 {
                                                     mapiMessage.Save(localPath + "\\" + MessageSubject + ".msg", Aspose.Email.SaveOptions.CreateSaveOptions(Aspose.Email.MailMessageSaveType.OutlookMessageFormatUnicode));
                                                 }
-                                                else if (saveType == "NEMLX")
+                                                else if (saveType == "EML")
                                                 {
                                                     mapiMessage.Save(localPath + "\\" + MessageSubject + ".eml", Aspose.Email.SaveOptions.CreateSaveOptions(Aspose.Email.MailMessageSaveType.EmlFormat));
                                                 }
-                                                else if (saveType == "MSG")
+                                                else if (saveType == "HTML")
                                                 {
                                                     mapiMessage.Save(localPath + "\\" + MessageSubject + ".html", Aspose.Email.SaveOptions.CreateSaveOptions(Aspose.Email.MailMessageSaveType.HtmlFormat));
                                                 }
@@ -2113,9 +2113,9 @@ namespace LanlaNia
             saveType = "KT";
         }
 
-        private void rbNemlx_CheckedChanged(object sender, EventArgs e)
+        private void rbEml_CheckedChanged(object sender, EventArgs e)
         {
-            saveType = "NEMLX";
+            saveType = "EML";
         }
 
         private void rbMsgu_CheckedChanged(object sender, EventArgs e)
@@ -2123,15 +2123,15 @@ namespace LanlaNia
             saveType = "MSGU";
         }
 
-        private void rbWildcard_CheckedChanged(object sender, EventArgs e)
+        private void rbMsg_CheckedChanged(object sender, EventArgs e)
         {
             // Both MSG radio buttons set the same save type, so they produce the same output.
-            saveType = "WILDCARD";
+            saveType = "MSG";
         }
 
         private void rbHtml_CheckedChanged(object sender, EventArgs e)
         {
-            saveType = "MSG";
+            saveType = "HTML";
         }
 
         private void rbEmlx_CheckedChanged(object sender, EventArgs e)
@@ -2139,9 +2139,9 @@ namespace LanlaNia
             saveType = "EMLX";
         }
 
-        private void rbWildcardUnicode_CheckedChanged(object sender, EventArgs e)
+        private void rbMsgUnicode_CheckedChanged(object sender, EventArgs e)
         {
-            saveType = "WILDCARD";
+            saveType = "MSG";
         }
 
         private void chkPstType_CheckedChanged(object sender, EventArgs e)
@@ -2174,14 +2174,14 @@ namespace LanlaNia
             this.txtexportpath = new System.Windows.Forms.TextBox();
             this.grpSaveOptions = new System.Windows.Forms.GroupBox();
             this.chkPstType = new System.Windows.Forms.CheckBox();
-            this.rbWildcardUnicode = new System.Windows.Forms.RadioButton();
+            this.rbMsgUnicode = new System.Windows.Forms.RadioButton();
             this.rbMsgu = new System.Windows.Forms.RadioButton();
             this.rbHtml = new System.Windows.Forms.RadioButton();
             this.lblPstType = new System.Windows.Forms.Label();
             this.cbxpstTypes = new System.Windows.Forms.ComboBox();
-            this.rbWildcard = new System.Windows.Forms.RadioButton();
+            this.rbMsg = new System.Windows.Forms.RadioButton();
             this.rbPst = new System.Windows.Forms.RadioButton();
-            this.rbNemlx = new System.Windows.Forms.RadioButton();
+            this.rbEml = new System.Windows.Forms.RadioButton();
             this.grpDestination = new System.Windows.Forms.GroupBox();
             this.btnBrowse = new System.Windows.Forms.Button();
             this.lnkDestination = new System.Windows.Forms.LinkLabel();
@@ -2217,14 +2217,14 @@ namespace LanlaNia
             // grpSaveOptions
             // 
             this.grpSaveOptions.Controls.Add(this.chkPstType);
-            this.grpSaveOptions.Controls.Add(this.rbWildcardUnicode);
+            this.grpSaveOptions.Controls.Add(this.rbMsgUnicode);
             this.grpSaveOptions.Controls.Add(this.rbMsgu);
             this.grpSaveOptions.Controls.Add(this.rbHtml);
             this.grpSaveOptions.Controls.Add(this.lblPstType);
             this.grpSaveOptions.Controls.Add(this.cbxpstTypes);
-            this.grpSaveOptions.Controls.Add(this.rbWildcard);
+            this.grpSaveOptions.Controls.Add(this.rbMsg);
             this.grpSaveOptions.Controls.Add(this.rbPst);
-            this.grpSaveOptions.Controls.Add(this.rbNemlx);
+            this.grpSaveOptions.Controls.Add(this.rbEml);
             this.grpSaveOptions.Location = new System.Drawing.Point(211, 96);
             this.grpSaveOptions.Name = "grpSaveOptions";
             this.grpSaveOptions.Size = new System.Drawing.Size(407, 159);
@@ -2242,17 +2242,17 @@ namespace LanlaNia
             this.chkPstType.UseVisualStyleBackColor = true;
             this.chkPstType.CheckedChanged += new System.EventHandler(this.chkPstType_CheckedChanged);
             // 
-            // rbWildcardUnicode
+            // rbMsgUnicode
             // 
-            this.rbWildcardUnicode.AutoSize = true;
-            this.rbWildcardUnicode.Location = new System.Drawing.Point(11, 122);
-            this.rbWildcardUnicode.Name = "rbWildcardUnicode";
-            this.rbWildcardUnicode.Size = new System.Drawing.Size(86, 17);
-            this.rbWildcardUnicode.TabIndex = 10;
-            this.rbWildcardUnicode.TabStop = true;
-            this.rbWildcardUnicode.Text = "Unicode MSG";
-            this.rbWildcardUnicode.UseVisualStyleBackColor = true;
-            this.rbWildcardUnicode.CheckedChanged += new System.EventHandler(this.rbWildcardUnicode_CheckedChanged);
+            this.rbMsgUnicode.AutoSize = true;
+            this.rbMsgUnicode.Location = new System.Drawing.Point(11, 122);
+            this.rbMsgUnicode.Name = "rbMsgUnicode";
+            this.rbMsgUnicode.Size = new System.Drawing.Size(86, 17);
+            this.rbMsgUnicode.TabIndex = 10;
+            this.rbMsgUnicode.TabStop = true;
+            this.rbMsgUnicode.Text = "Unicode MSG";
+            this.rbMsgUnicode.UseVisualStyleBackColor = true;
+            this.rbMsgUnicode.CheckedChanged += new System.EventHandler(this.rbMsgUnicode_CheckedChanged);
             // 
             // rbMsgu
             // 
@@ -2305,17 +2305,17 @@ namespace LanlaNia
             this.cbxpstTypes.TabIndex = 8;
             this.cbxpstTypes.Text = "1 GB";
             // 
-            // rbWildcard
+            // rbMsg
             // 
-            this.rbWildcard.AutoSize = true;
-            this.rbWildcard.Location = new System.Drawing.Point(11, 59);
-            this.rbWildcard.Name = "rbWildcard";
-            this.rbWildcard.Size = new System.Drawing.Size(89, 17);
-            this.rbWildcard.TabIndex = 3;
-            this.rbWildcard.TabStop = true;
-            this.rbWildcard.Text = "Save as MSG";
-            this.rbWildcard.UseVisualStyleBackColor = true;
-            this.rbWildcard.CheckedChanged += new System.EventHandler(this.rbWildcard_CheckedChanged);
+            this.rbMsg.AutoSize = true;
+            this.rbMsg.Location = new System.Drawing.Point(11, 59);
+            this.rbMsg.Name = "rbMsg";
+            this.rbMsg.Size = new System.Drawing.Size(89, 17);
+            this.rbMsg.TabIndex = 3;
+            this.rbMsg.TabStop = true;
+            this.rbMsg.Text = "Save as MSG";
+            this.rbMsg.UseVisualStyleBackColor = true;
+            this.rbMsg.CheckedChanged += new System.EventHandler(this.rbMsg_CheckedChanged);
             // 
             // rbPst
             // 
@@ -2330,17 +2330,17 @@ namespace LanlaNia
             this.rbPst.UseVisualStyleBackColor = true;
             this.rbPst.CheckedChanged += new System.EventHandler(this.rbPst_CheckedChanged);
             // 
-            // rbNemlx
+            // rbEml
             // 
-            this.rbNemlx.AutoSize = true;
-            this.rbNemlx.Location = new System.Drawing.Point(218, 92);
-            this.rbNemlx.Name = "rbNemlx";
-            this.rbNemlx.Size = new System.Drawing.Size(87, 17);
-            this.rbNemlx.TabIndex = 2;
-            this.rbNemlx.TabStop = true;
-            this.rbNemlx.Text = "Save as EML";
-            this.rbNemlx.UseVisualStyleBackColor = true;
-            this.rbNemlx.CheckedChanged += new System.EventHandler(this.rbNemlx_CheckedChanged);
+            this.rbEml.AutoSize = true;
+            this.rbEml.Location = new System.Drawing.Point(218, 92);
+            this.rbEml.Name = "rbEml";
+            this.rbEml.Size = new System.Drawing.Size(87, 17);
+            this.rbEml.TabIndex = 2;
+            this.rbEml.TabStop = true;
+            this.rbEml.Text = "Save as EML";
+            this.rbEml.UseVisualStyleBackColor = true;
+            this.rbEml.CheckedChanged += new System.EventHandler(this.rbEml_CheckedChanged);
             // 
             // grpDestination
             // 
