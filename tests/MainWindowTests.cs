@@ -71,7 +71,7 @@ namespace LanlaNia.Tests
                 expected.AddRange(new[] { prof + "\\Inbox.sbd", prof + "\\Inbox.sbd\\Work" });
             }
             Assert.Equal(expected.OrderBy(p => p), list.Select(n => n.TreePath).OrderBy(p => p));
-            Assert.All(list, n => Assert.Equal(new[] { prof, Product.ost_title }, new[] { n.rootPath, n.type }));
+            Assert.All(list, n => Assert.Equal(new[] { prof, Product.profile_type }, new[] { n.rootPath, n.type }));
         }
 
         // Back leaves the choice as it was, though a file was picked before it, and the next Submit

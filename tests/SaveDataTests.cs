@@ -55,8 +55,8 @@ namespace LanlaNia.Tests
             return Directory.GetFiles(Directory.GetDirectories(folder).Single(), pattern).Single();
         }
 
-        // Form1 types the entries of a chosen folder with Product.ost_title, and SaveData imports only
-        // entries typed "KThunderbirdProfile": the folders below are only there while both agree.
+        // Form1 types the entries of a chosen folder with Product.profile_type, and SaveData imports
+        // entries of that type as folders: the folders below are only there while both agree.
         [Fact]
         public void SaveAsPstWritesAFolderPerTickedSourceAndASecondRunAnotherFile()
         {

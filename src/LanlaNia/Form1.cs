@@ -163,7 +163,7 @@ namespace LanlaNia
 		void AddProfileEntry(string path)
 		{
 			string below = path.Substring(fsFolderLocation.Length).Replace(Path.DirectorySeparatorChar, '\\');
-			FolderList.Add(new folder_tree_node { TreePath = fsFolderLocation + below, rootPath = fsFolderLocation, type = Product.ost_title });
+			FolderList.Add(new folder_tree_node { TreePath = fsFolderLocation + below, rootPath = fsFolderLocation, type = Product.profile_type });
 		}
 
 		void save_button_Click(object sender, EventArgs e)

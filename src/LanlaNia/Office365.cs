@@ -112,7 +112,7 @@ namespace LanlaNia
                 TreeNode n1 = null;
                 string str = nd.TreePath;
                 // If this is a ost pst    
-                if (nd.type == Product.ost_title)
+                if (nd.type == Product.profile_type)
                 {
                     if (System.IO.File.Exists(str))
                         index = 11; 
@@ -128,7 +128,7 @@ namespace LanlaNia
                 }
                 if (!string.IsNullOrEmpty(str))
                 {
-                    if (nd.type == Product.ost_title)
+                    if (nd.type == Product.profile_type)
                     {
                         // For this type the root path prefix is stripped, leaving the relative
                         // folder path; for other types every backslash is removed, so the path
@@ -143,7 +143,7 @@ namespace LanlaNia
                     if (str == "")
                     {
                         TreeNode n2 = null;
-                        if (nd.type == Product.ost_title)
+                        if (nd.type == Product.profile_type)
                         {
                             n2 = folderTreeView.Nodes.Add(nd.rootPath, nd.rootPath, index, index);
                         }
@@ -624,7 +624,7 @@ namespace LanlaNia
                 {
                     foreach (folder_tree_node tn in FolderList)
                     {
-                        if (tn.type == Product.ost_title)
+                        if (tn.type == Product.profile_type)
                         {
                             if (IsNodeChecked(tn.TreePath))
                             {

@@ -11,8 +11,8 @@ namespace LanlaNia
 		public string mailbox_contacts = "Contacts";
 		public string mailbox_tasks = "Tasks";
 
-		// The type of the entries Form1 makes for a chosen folder; SaveData tests for the same word.
-		public const string ost_title = "KThunderbirdProfile";
+		// The type of the entries Form1 makes for a chosen folder, which SaveData and Office365 test for.
+		public const string profile_type = "KThunderbirdProfile";
 
 		public const string normalfolder = "IPF.Note";
 		public const string appointmentfolder1 = "IPF.Appointment";

@@ -427,7 +427,7 @@ namespace LanlaNia
                         foreach (folder_tree_node folderNode in FolderList)
                         {
                             if (operationResult == 1) break;
-                            if (folderNode.type == "KThunderbirdProfile")
+                            if (folderNode.type == Product.profile_type)
                             {
                                 if (CheckNodeStatus(folderNode.TreePath))
                                 {
@@ -452,7 +452,7 @@ namespace LanlaNia
                                     // folders up by display name and stores the last one in
                                     // TFFolder, and every AddMessage below writes into that
                                     // folder.
-                                    AddFolder(folderpath, "IPF.Note");
+                                    AddFolder(folderpath, Product.normalfolder);
                                     initFolder(folderpath);
                                     try
                                     {
@@ -642,7 +642,7 @@ namespace LanlaNia
                                     {
                                         _folderPath2 = "Thunderbird";
                                     }
-                                    AddFolder(_folderPath2, "IPF.Note");
+                                    AddFolder(_folderPath2, Product.normalfolder);
                                     initFolder(_folderPath2);
                                     FileStream fs = new FileStream(folderNode.rootPath, FileMode.Open, FileAccess.Read);
                                     Aspose.Email.Storage.Mbox.MboxrdStorageReader reader = new Aspose.Email.Storage.Mbox.MboxrdStorageReader(fs, false);
@@ -695,7 +695,7 @@ namespace LanlaNia
                         foreach (folder_tree_node folderNode in FolderList)
                         {
                             if (operationResult == 1) break;
-                            if (folderNode.type == "KThunderbirdProfile")
+                            if (folderNode.type == Product.profile_type)
                             {
                                 if (CheckNodeStatus(folderNode.TreePath))
                                 {
@@ -1246,7 +1246,7 @@ namespace LanlaNia
                         if (TFFolderNewFlg == false)
                         {
                             // The class is inferred from the segment name only when the caller
-                            // passes an empty type; every call in this file passes "IPF.Note".
+                            // passes an empty type; every call in this file passes Product.normalfolder.
                             if (FolderType == "")
                             {
                                 if (PathSplitInfoItem == "Calendar")
@@ -1975,7 +1975,7 @@ namespace LanlaNia
                 string currentNode = "";
                 TreeNode pNode = null;
                 string folderPath_ = folderNode.TreePath;
-                if (folderNode.type == "KThunderbirdProfile")
+                if (folderNode.type == Product.profile_type)
                 {
                     // Image 11 marks nodes backed by a file (an mbox) and image 10 marks
                     // directories. A profile node is tested by its TreePath, other nodes by
@@ -2002,7 +2002,7 @@ namespace LanlaNia
                 }
                 if (!string.IsNullOrEmpty(folderPath_))
                 {
-                    if (folderNode.type == "KThunderbirdProfile")
+                    if (folderNode.type == Product.profile_type)
                     {
                         // Profile paths are made relative to rootPath, so each segment below
                         // becomes one tree level under a root node keyed by rootPath.
@@ -2018,7 +2018,7 @@ namespace LanlaNia
                     if (folderPath_ == "")
                     {
                         TreeNode nn = null;
-                        if (folderNode.type == "KThunderbirdProfile")
+                        if (folderNode.type == Product.profile_type)
                         {
                             nn = folderTreeView.Nodes.Add(folderNode.rootPath, folderNode.rootPath, imageIndex, imageIndex);
                         }
