@@ -50,7 +50,7 @@ namespace LanlaNia.Tests
         {
             yield return SignIn(account, password, server);
             yield return Ui.Answer(DialogResult.OK, Dict.progress_c1);
-            yield return Ui.On<Office365>(office365 => Assert.Equal(Dict.success_5, Ui.Get<Label>(office365, "lb0").Text));
+            yield return Ui.On<Office365>(office365 => Assert.Equal(Dict.success_5, Ui.Get<Label>(office365, "lb_connection").Text));
         }
 
         /// <summary>The subjects of the messages in a mailbox folder; an Outlook .msg file is uploaded as it is.</summary>
@@ -143,7 +143,7 @@ namespace LanlaNia.Tests
                 SignIn(Account, "wrong"),
                 Ui.Answer(DialogResult.OK, string.Format(failed, Account)),
                 Ui.Answer(DialogResult.OK, Dict.error_8),
-                Ui.On<Office365>(office365 => Assert.Equal(Dict.worry_5, Ui.Get<Label>(office365, "lb0").Text)),
+                Ui.On<Office365>(office365 => Assert.Equal(Dict.worry_5, Ui.Get<Label>(office365, "lb_connection").Text)),
                 SignIn("nobody@example.test", "secret"),
                 Ui.Answer(DialogResult.OK, string.Format(failed, "nobody@example.test")),
                 Ui.Answer(DialogResult.OK, Dict.error_8),

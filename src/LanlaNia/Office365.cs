@@ -27,7 +27,7 @@ namespace LanlaNia
         private string version;
         private string serverURL;
         private bool res;
-        private Microsoft.Exchange.WebServices.Data.Folder folder1;
+        private Microsoft.Exchange.WebServices.Data.Folder target_folder;
         /// <summary>
         /// Static and replaced on every connection attempt, so all instances of this form share the
         /// last service that was built; the upload helpers read it without taking a copy.
@@ -57,7 +57,7 @@ namespace LanlaNia
             serverURL = "";
         }
 
-        private void frmBrowserFolder_Load(object sender, EventArgs e)
+        private void Office365_Load(object sender, EventArgs e)
         {
             try
             {
@@ -192,7 +192,7 @@ namespace LanlaNia
             }
         }
 
-        private bool Okbutclose()
+        private bool check_logon()
         {
             if (rbn_office365.Checked)
             {
@@ -215,7 +215,7 @@ namespace LanlaNia
                     return false;
                 }
                 this.Cursor = Cursors.WaitCursor;
-                lb0.Visible = true;
+                lb_connection.Visible = true;
                 // Both radio buttons are already known here because this branch runs only when
                 // rbn_office365 is checked, so this block never changes anything.
                 if (!rbn_office365.Checked && !rbn_exchange.Checked)
@@ -223,21 +223,21 @@ namespace LanlaNia
                     rbn_office365.Checked = true;
                     rbn_exchange.Checked = false;
                 }
-                connect_exchange_000(txt_accountname.Text, txt_password.Text, cbo_version.Text, "");
-                // connect_exchange_000 blocks until the worker thread ends, so the cursor is only
+                connect_exchange(txt_accountname.Text, txt_password.Text, cbo_version.Text, "");
+                // connect_exchange blocks until the worker thread ends, so the cursor is only
                 // restored after the connection test has finished.
                 this.Cursor = Cursors.Default;                      
                 // An empty u365_login after connecting means success: the worker fills it with the
                 // account name only when the test fails.
                 if (string.IsNullOrEmpty(u365_login))
                 {
-                    lb0.Text = Dict.success_5;
+                    lb_connection.Text = Dict.success_5;
                     gb_logon.Enabled = false;
                     return true;
                 }
                 else
                 {
-                    lb0.Text = Dict.worry_5;
+                    lb_connection.Text = Dict.worry_5;
                     System.Windows.Forms.MessageBox.Show(Dict.worry_6 + u365_login + Dict.worry_7, pd.pd_title);
                     return false;
                 }
@@ -271,11 +271,11 @@ namespace LanlaNia
 
                 this.Cursor = Cursors.WaitCursor;
                 server = "webmail";
-                connect_exchange_000(txt_accountname.Text, txt_password.Text, cbo_version.Text, txt_exchangeserver.Text);
+                connect_exchange(txt_accountname.Text, txt_password.Text, cbo_version.Text, txt_exchangeserver.Text);
                 this.Cursor = Cursors.Default;         
                 if (string.IsNullOrEmpty(u365_login))
                 {
-                    lb0.Text = Dict.success_5;
+                    lb_connection.Text = Dict.success_5;
                     gb_logon.Enabled = false;
                     return true;
                 }
@@ -287,7 +287,7 @@ namespace LanlaNia
             }   
         }
 
-        private bool test_connect_000(string u365_login, string password, string serverURL)
+        private bool test_connect(string u365_login, string password, string serverURL)
         {
             res = false;
             try
@@ -300,14 +300,13 @@ namespace LanlaNia
                     exservices = new ExchangeService();
                     exservices.Credentials = new WebCredentials(u365_login, password);
                     exservices.Url = new Uri(@"https://outlook.office365.com/EWS/Exchange.asmx");
-                    Mailbox mbx = new Mailbox(u365_login);
                     try
                     {
                         // Listing the folders under the message root is the actual credential
                         // check; EWS authenticates lazily, so constructing the service alone
                         // proves nothing.
                         var folderView = new FolderView(Int32.MaxValue);
-                        var searchresult = exservices.FindFolders(WellKnownFolderName.MsgFolderRoot, folderView);
+                        exservices.FindFolders(WellKnownFolderName.MsgFolderRoot, folderView);
                         res = true;
                     }
                     catch(Exception e)
@@ -319,17 +318,16 @@ namespace LanlaNia
                 if (server == "webmail")
                 {
                     // version is the combo box text; an unknown or empty text maps to
-                    // Exchange2010_SP2 in get_exchange_version_000.
-                    ExchangeVersion ev = get_exchange_version_000(version);
+                    // Exchange2010_SP2 in get_exchange_version.
+                    ExchangeVersion ev = get_exchange_version(version);
                     exservices = new ExchangeService(ev);
                     exservices.UseDefaultCredentials = false;
                     exservices.Credentials = new WebCredentials(u365_login, password);
                     exservices.Url = new Uri(@"https://" + serverURL + @"/EWS/Exchange.asmx");
-                    Mailbox mbx = new Mailbox(u365_login);
                     try
                     {
                         var folderView = new FolderView(Int32.MaxValue);
-                        var searchresult = exservices.FindFolders(WellKnownFolderName.MsgFolderRoot, folderView);
+                        exservices.FindFolders(WellKnownFolderName.MsgFolderRoot, folderView);
                         res = true;
                     }
                     catch (Exception e)
@@ -356,18 +354,18 @@ namespace LanlaNia
             {
                 lb_serveradd.Enabled = false;
                 txt_exchangeserver.Enabled = false;
-                label1.Enabled = false;
+                lb_version.Enabled = false;
                 cbo_version.Enabled = false;
             }
             else
             {
                 lb_serveradd.Enabled = true;
                 txt_exchangeserver.Enabled = true; 
-                label1.Enabled = true;
+                lb_version.Enabled = true;
                 cbo_version.Enabled = true;
             }
             // Resetting to "login" here and to "webmail" in the other handler decides the endpoint
-            // that test_connect_000 uses. The Exchange branch of Okbutclose sets "webmail" again
+            // that test_connect uses. The Exchange branch of check_logon sets "webmail" again
             // before connecting.
             server = "login";
         }
@@ -375,7 +373,7 @@ namespace LanlaNia
         private void btn_exchange_logon_Click(object sender, EventArgs e)
         {
             
-            if (Okbutclose())
+            if (check_logon())
             {
                 gb_status2.Visible = true;
                 try
@@ -392,7 +390,7 @@ namespace LanlaNia
                MessageBox.Show(Dict.error_8, pd.pd_title);                   
         }
 
-        private void connect_exchange_000(string oauth_user, string password, string version, string serverURL)
+        private void connect_exchange(string oauth_user, string password, string version, string serverURL)
         {
             this.oauth_user = oauth_user;
             this.password = password;
@@ -403,26 +401,26 @@ namespace LanlaNia
             // The connection test runs on its own thread while this loop pumps messages every 100
             // ms, keeping the form responsive; the caller still waits until the thread ends before
             // reading the result.
-            System.Threading.Thread t_connect_000 = new System.Threading.Thread(new System.Threading.ThreadStart(connect_exchange_000_run));
-            t_connect_000.Start();
+            System.Threading.Thread t_connect = new System.Threading.Thread(new System.Threading.ThreadStart(connect_exchange_run));
+            t_connect.Start();
             // Method returns only after the thread has finished, so res and u365_login are final
             // when the caller reads them.
-            while (t_connect_000.IsAlive)
+            while (t_connect.IsAlive)
             {
                 System.Windows.Forms.Application.DoEvents();
                 System.Threading.Thread.Sleep(100);
             }          
         }
 
-        private void connect_exchange_000_run()
+        private void connect_exchange_run()
         {
             try
             {
                 // Cleared first so that, if the test throws before a new service is assigned,
                 // later code sees null instead of a service holding the previous credentials.
                 exservices = null;
-                res = test_connect_000(oauth_user, password, serverURL);
-                // Failure is signalled through u365_login holding the account name; Okbutclose
+                res = test_connect(oauth_user, password, serverURL);
+                // Failure is signalled through u365_login holding the account name; check_logon
                 // treats any non-empty value as failure.
                 if (!res)
                     u365_login = oauth_user;
@@ -436,9 +434,9 @@ namespace LanlaNia
         /// Maps the combo box caption to the EWS schema version; the captions must match the items
         /// added in InitializeComponent exactly, otherwise Exchange2010_SP2 is used.
         /// </summary>
-        private static ExchangeVersion get_exchange_version_000(string shortname)
+        private static ExchangeVersion get_exchange_version(string shortname)
         {
-            ExchangeVersion exchange_ver = (new ExchangeVersion());
+            ExchangeVersion exchange_ver;
             if (shortname == "Exchange 2007 SP1")
                 exchange_ver = ExchangeVersion.Exchange2007_SP1;
             else if (shortname == "Exchange 2010")
@@ -462,30 +460,30 @@ namespace LanlaNia
             {
                 lb_serveradd.Enabled = false;
                 txt_exchangeserver.Enabled = false;
-                label1.Enabled = false;
+                lb_version.Enabled = false;
                 cbo_version.Enabled = false;
             }
             else
             {
                 lb_serveradd.Enabled = true;
                 txt_exchangeserver.Enabled = true;
-                label1.Enabled = true;
+                lb_version.Enabled = true;
                 cbo_version.Enabled = true;
             }
             server = "webmail";
         }
 
         /// <summary>
-        /// Uploads into whatever folder1 was last set to by LoadData; if folder resolution gave
+        /// Uploads into whatever target_folder was last set to by LoadData; if folder resolution gave
         /// null, the file is skipped silently. itemType is not read.
         /// </summary>
         public void ImportOffice365Server(string itemType, string emlpath)
         {
             try
             {
-                if (folder1 != null)
+                if (target_folder != null)
                 {
-                    EML2MSG1(folder1.Id, emlpath);
+                    UploadMessageFile(target_folder.Id, emlpath);
                 }
             }
             catch (Exception e)
@@ -511,40 +509,38 @@ namespace LanlaNia
                 else if (folderClass == Product.taskfolder2 || folderClass == Product.ipm_normalfolder) { folderClass = Product.notefolder2; }
                 else { folderClass = Product.normalfolder; }
                 Microsoft.Exchange.WebServices.Data.Folder folderRoot = Microsoft.Exchange.WebServices.Data.Folder.Bind(exservices, WellKnownFolderName.MsgFolderRoot);
-                // The loop variable hides the field folder1; the field is not changed inside this
-                // method.
-                foreach (string folder1 in folder_arry)
+                foreach (string folder_name in folder_arry)
                 {
                     // Empty segments, such as the one before a leading backslash, are skipped, so
                     // the path "\" returns the message root.
-                    if (!string.IsNullOrEmpty(folder1) && exservices != null)
+                    if (!string.IsNullOrEmpty(folder_name) && exservices != null)
                     {
                         try
                         {
                             FindFoldersResults findresult = exservices.FindFolders(folderRoot.Id, (new FolderView(Int32.MaxValue)));
-                            bool hasfolder1 = false;
+                            bool hasfolder = false;
                             foreach (Microsoft.Exchange.WebServices.Data.Folder f1 in findresult)
                             {
                                 // With duplicate display names, the last match in the results
                                 // wins.
-                                if (f1.DisplayName == folder1) { hasfolder1 = true; folderRoot = f1; }
+                                if (f1.DisplayName == folder_name) { hasfolder = true; folderRoot = f1; }
                             }
-                            if (!hasfolder1)
+                            if (!hasfolder)
                             {
                                 // Only reached if folderClass is empty, which the mapping above
                                 // never produces, so this name-based fallback never runs.
                                 if (folderClass == "")
                                 {
-                                    if (folder1 == Product.mailfolder) { folderClass = Product.normalfolder; }
-                                    else if (folder1 == Product.contactfolder) { folderClass = Product.contactfolder1; }
-                                    else if (folder1 == Product.calendarfolder) { folderClass = Product.appointmentfolder1; }
-                                    else if (folder1 == Product.deleteditemsfolder) { folderClass = Product.journalfolder1; }
-                                    else if (folder1 == Product.taskfolder) { folderClass = Product.taskfolder1; }
-                                    else if (folder1 == Product.outboxfolder) { folderClass = Product.taskfolder2; }
+                                    if (folder_name == Product.mailfolder) { folderClass = Product.normalfolder; }
+                                    else if (folder_name == Product.contactfolder) { folderClass = Product.contactfolder1; }
+                                    else if (folder_name == Product.calendarfolder) { folderClass = Product.appointmentfolder1; }
+                                    else if (folder_name == Product.deleteditemsfolder) { folderClass = Product.journalfolder1; }
+                                    else if (folder_name == Product.taskfolder) { folderClass = Product.taskfolder1; }
+                                    else if (folder_name == Product.outboxfolder) { folderClass = Product.taskfolder2; }
                                     else { folderClass = Product.normalfolder; }
                                 }
                                 Microsoft.Exchange.WebServices.Data.Folder createFolder = new Microsoft.Exchange.WebServices.Data.Folder(exservices);
-                                createFolder.DisplayName = folder1;
+                                createFolder.DisplayName = folder_name;
                                 createFolder.FolderClass = folderClass;
                                 // A new folder becomes the parent for the next segment, so a
                                 // missing chain "A\B" is created one level at a time.
@@ -646,7 +642,7 @@ namespace LanlaNia
                                 }
                                 // Folder resolution happens before the disk check, so mailbox
                                 // folders are created even when the path no longer exists.
-                                folder1 = getfolder(folderPath1,Product.normalfolder);
+                                target_folder = getfolder(folderPath1,Product.normalfolder);
                                 try
                                 {
                                     if (System.IO.Directory.Exists(tn.TreePath))
@@ -770,13 +766,13 @@ namespace LanlaNia
                                             // Zero-padded index names the temp file, e.g. item 7
                                             // becomes "000007.eml", so names never clash within
                                             // one mbox.
-                                            string msgession = item.ToString("D6");
-                                            string tempPath = tempFolder + msgession + ".eml";
-                                            message1.Save(tempPath);
+                                            string temp_name = item.ToString("D6");
+                                            string temp_file = tempFolder + temp_name + ".eml";
+                                            message1.Save(temp_file);
                                             // The converted MapiMessage is discarded; only the
                                             // saved .eml file is uploaded.
                                             Aspose.Email.Mapi.MapiMessage.FromMailMessage(message1, Aspose.Email.Mapi.MapiConversionOptions.UnicodeFormat);
-                                            ImportOffice365Server("Eml", tempPath);
+                                            ImportOffice365Server("Eml", temp_file);
                                             if (lb_accountname.InvokeRequired)
                                             {
                                                 change_text = delegate
@@ -852,7 +848,7 @@ namespace LanlaNia
                                     EmptyDirectory(tempFolder);
                                 }
                                 System.IO.Directory.CreateDirectory(tempFolder);
-                                folder1 = getfolder(folderPath1, Product.normalfolder);
+                                target_folder = getfolder(folderPath1, Product.normalfolder);
                                 FileStream fileStream = new FileStream(tn.rootPath, FileMode.Open, FileAccess.Read);
                                 Aspose.Email.Storage.Mbox.MboxrdStorageReader r = new Aspose.Email.Storage.Mbox.MboxrdStorageReader(fileStream, false);
                                 int item = 0;
@@ -863,11 +859,11 @@ namespace LanlaNia
                                     {
                                         break;
                                     }
-                                    string msgession = item.ToString("D6");
-                                    string tempPath = tempFolder + msgession + ".eml";
-                                    message1.Save(tempPath);
+                                    string temp_name = item.ToString("D6");
+                                    string temp_file = tempFolder + temp_name + ".eml";
+                                    message1.Save(temp_file);
                                     Aspose.Email.Mapi.MapiMessage.FromMailMessage(message1, Aspose.Email.Mapi.MapiConversionOptions.UnicodeFormat);
-                                    ImportOffice365Server("Eml", tempPath);
+                                    ImportOffice365Server("Eml", temp_file);
                                     if (lb_accountname.InvokeRequired)
                                     {
                                         change_text = delegate
@@ -909,7 +905,7 @@ namespace LanlaNia
                         gb_logon.Enabled = true;
                         gb_import_folder.Enabled = true;
                         progressBar1.Value = 0;
-                        button1.Text = Dict.complete;
+                        btn_close.Text = Dict.complete;
                         lb_status.Text = Dict.progress_c1;
                         System.Windows.Forms.MessageBox.Show(Dict.progress_c1, pd.pd_title);
                     };
@@ -924,7 +920,7 @@ namespace LanlaNia
                     gb_logon.Enabled = true;
                     gb_import_folder.Enabled = true;
                     progressBar1.Value = 0;
-                    button1.Text = Dict.complete;
+                    btn_close.Text = Dict.complete;
                     lb_status.Text = Dict.progress_c1;
                     System.Windows.Forms.MessageBox.Show(Dict.progress_c1, pd.pd_title);
                 }
@@ -985,7 +981,7 @@ namespace LanlaNia
                 settreecheck(e.Node, false);
         }
 
-        private void button1_Click(object sender, EventArgs e)
+        private void btn_close_Click(object sender, EventArgs e)
         {
             Close();
         }
@@ -1040,14 +1036,13 @@ namespace LanlaNia
         /// Uploads a whole MIME file as a new item in folderid. The file is passed as raw bytes, so
         /// the charset label does not recode it.
         /// </summary>
-        private void EML2MSG1(Microsoft.Exchange.WebServices.Data.FolderId folderid, string theFile)
+        private void UploadMessageFile(Microsoft.Exchange.WebServices.Data.FolderId folderid, string theFile)
         {
             try
             {
-                string tempEML = theFile;
                 EmailMessage message = new EmailMessage(exservices);
 
-                byte[] mimeContent = System.IO.File.ReadAllBytes(tempEML);
+                byte[] mimeContent = System.IO.File.ReadAllBytes(theFile);
 
                 message.MimeContent = new MimeContent("us-ascii", mimeContent);
                 // PR_MESSAGE_FLAGS
@@ -1066,7 +1061,6 @@ namespace LanlaNia
                 {
                     System.Windows.Forms.MessageBox.Show(e.Message);
                 }
-                message = null;
             }
             catch (Exception e)
             {
@@ -1088,7 +1082,7 @@ namespace LanlaNia
             this.components = new System.ComponentModel.Container();
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(Office365));
             this.gb_logon = new System.Windows.Forms.GroupBox();
-            this.label1 = new System.Windows.Forms.Label();
+            this.lb_version = new System.Windows.Forms.Label();
             this.cbo_version = new System.Windows.Forms.ComboBox();
             this.txt_exchangeserver = new System.Windows.Forms.TextBox();
             this.lb_serveradd = new System.Windows.Forms.Label();
@@ -1104,12 +1098,12 @@ namespace LanlaNia
             this.folderTreeView = new System.Windows.Forms.TreeView();
             this.imageList = new System.Windows.Forms.ImageList(this.components);
             this.label2 = new System.Windows.Forms.Label();
-            this.lb0 = new System.Windows.Forms.Label();
+            this.lb_connection = new System.Windows.Forms.Label();
             this.gb_status2 = new System.Windows.Forms.GroupBox();
             this.panel1 = new System.Windows.Forms.Panel();
             this.loadingCircle1 = new MRG.Controls.UI.LoadingCircle();
             this.label4 = new System.Windows.Forms.Label();
-            this.button1 = new System.Windows.Forms.Button();
+            this.btn_close = new System.Windows.Forms.Button();
             this.lb_status = new System.Windows.Forms.Label();
             this.progressBar1 = new System.Windows.Forms.ProgressBar();
             this.pictureBox1 = new System.Windows.Forms.PictureBox();
@@ -1122,7 +1116,7 @@ namespace LanlaNia
             // 
             // gb_logon
             // 
-            this.gb_logon.Controls.Add(this.label1);
+            this.gb_logon.Controls.Add(this.lb_version);
             this.gb_logon.Controls.Add(this.cbo_version);
             this.gb_logon.Controls.Add(this.txt_exchangeserver);
             this.gb_logon.Controls.Add(this.lb_serveradd);
@@ -1140,14 +1134,14 @@ namespace LanlaNia
             this.gb_logon.TabIndex = 0;
             this.gb_logon.TabStop = false;
             // 
-            // label1
+            // lb_version
             // 
-            this.label1.AutoSize = true;
-            this.label1.Enabled = false;
-            this.label1.Location = new System.Drawing.Point(20, 98);
-            this.label1.Name = "label1";
-            this.label1.Size = new System.Drawing.Size(93, 13);
-            this.label1.TabIndex = 12;
+            this.lb_version.AutoSize = true;
+            this.lb_version.Enabled = false;
+            this.lb_version.Location = new System.Drawing.Point(20, 98);
+            this.lb_version.Name = "lb_version";
+            this.lb_version.Size = new System.Drawing.Size(93, 13);
+            this.lb_version.TabIndex = 12;
             // 
             // cbo_version
             // 
@@ -1294,21 +1288,21 @@ namespace LanlaNia
             this.label2.Size = new System.Drawing.Size(90, 13);
             this.label2.TabIndex = 3;
             // 
-            // lb0
+            // lb_connection
             // 
-            this.lb0.AutoSize = true;
-            this.lb0.Font = new System.Drawing.Font(this.Font.FontFamily, 10.25F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Pixel, ((byte)(0)));
-            this.lb0.ForeColor = System.Drawing.Color.Green;
-            this.lb0.Location = new System.Drawing.Point(630, 61);
-            this.lb0.Name = "lb0";
-            this.lb0.Size = new System.Drawing.Size(92, 13);
-            this.lb0.TabIndex = 4;
-            this.lb0.Text = Dict.worry_5;
+            this.lb_connection.AutoSize = true;
+            this.lb_connection.Font = new System.Drawing.Font(this.Font.FontFamily, 10.25F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Pixel, ((byte)(0)));
+            this.lb_connection.ForeColor = System.Drawing.Color.Green;
+            this.lb_connection.Location = new System.Drawing.Point(630, 61);
+            this.lb_connection.Name = "lb_connection";
+            this.lb_connection.Size = new System.Drawing.Size(92, 13);
+            this.lb_connection.TabIndex = 4;
+            this.lb_connection.Text = Dict.worry_5;
             // 
             // gb_status2
             // 
             this.gb_status2.Controls.Add(this.panel1);
-            this.gb_status2.Controls.Add(this.button1);
+            this.gb_status2.Controls.Add(this.btn_close);
             this.gb_status2.Controls.Add(this.lb_status);
             this.gb_status2.Controls.Add(this.progressBar1);
             this.gb_status2.Location = new System.Drawing.Point(232, 351);
@@ -1356,14 +1350,14 @@ namespace LanlaNia
             this.label4.Size = new System.Drawing.Size(158, 13);
             this.label4.TabIndex = 0;
             // 
-            // button1
+            // btn_close
             // 
-            this.button1.Location = new System.Drawing.Point(73, 83);
-            this.button1.Name = "button1";
-            this.button1.Size = new System.Drawing.Size(101, 29);
-            this.button1.TabIndex = 2;
-            this.button1.UseVisualStyleBackColor = true;
-            this.button1.Click += new System.EventHandler(this.button1_Click);
+            this.btn_close.Location = new System.Drawing.Point(73, 83);
+            this.btn_close.Name = "btn_close";
+            this.btn_close.Size = new System.Drawing.Size(101, 29);
+            this.btn_close.TabIndex = 2;
+            this.btn_close.UseVisualStyleBackColor = true;
+            this.btn_close.Click += new System.EventHandler(this.btn_close_Click);
             // 
             // lb_status
             // 
@@ -1396,7 +1390,7 @@ namespace LanlaNia
             this.ClientSize = new System.Drawing.Size(725, 492);
             this.Controls.Add(this.pictureBox1);
             this.Controls.Add(this.gb_status2);
-            this.Controls.Add(this.lb0);
+            this.Controls.Add(this.lb_connection);
             this.Controls.Add(this.label2);
             this.Controls.Add(this.gb_import_folder);
             this.Controls.Add(this.gb_logon);
@@ -1405,7 +1399,7 @@ namespace LanlaNia
             this.MaximizeBox = false;
             this.MinimizeBox = false;
             this.Name = "Office365";
-            this.Load += new System.EventHandler(this.frmBrowserFolder_Load);
+            this.Load += new System.EventHandler(this.Office365_Load);
             this.gb_logon.ResumeLayout(false);
             this.gb_logon.PerformLayout();
             this.gb_import_folder.ResumeLayout(false);
@@ -1428,7 +1422,7 @@ namespace LanlaNia
         private System.Windows.Forms.TextBox txt_password;
         private System.Windows.Forms.TextBox txt_accountname;
         private System.Windows.Forms.Label label2;
-        private System.Windows.Forms.Label lb0;
+        private System.Windows.Forms.Label lb_connection;
         private System.Windows.Forms.RadioButton rbn_office365;
         private System.Windows.Forms.RadioButton rbn_exchange;
         private System.Windows.Forms.Label lb_serveradd;
@@ -1437,9 +1431,9 @@ namespace LanlaNia
         private System.Windows.Forms.Label lb_status;
         private System.Windows.Forms.ProgressBar progressBar1;
         private System.Windows.Forms.ImageList imageList;
-        private System.Windows.Forms.Button button1;
+        private System.Windows.Forms.Button btn_close;
         private System.Windows.Forms.TextBox txt_exchangeserver;
-        private System.Windows.Forms.Label label1;
+        private System.Windows.Forms.Label lb_version;
         private System.Windows.Forms.ComboBox cbo_version;
         private System.Windows.Forms.PictureBox pictureBox1;
         private Panel panel1;
