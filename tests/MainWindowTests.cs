@@ -22,7 +22,7 @@ namespace LanlaNia.Tests
                     Assert.Equal(new[] { "Office 365 / Exchange", "Save Data", "Select Mail Source" }, form.Controls.OfType<Button>().Select(b => b.Text).OrderBy(t => t));
                     Ui.Click(form, "browse_button_Click");
                 }),
-                Ui.On<BrowseFileDialog>(dialog => Ui.Click(dialog, "browseButtonClicked")),
+                Ui.On<BrowseFileDialog>(dialog => Ui.Click(dialog, "folderBrowseButtonClicked")),
                 Ui.Pick(prof),
                 Ui.On<BrowseFileDialog>(dialog => Ui.Click(dialog, "temp_browse_button_Click")),
                 Ui.Pick(temp),

@@ -210,7 +210,7 @@ namespace LanlaNia.Tests
                 yield return On<BrowseFileDialog>(dialog =>
                 {
                     Get<CheckBox>(dialog, "checkbox_subFolder").Checked = subFolders;
-                    Click(dialog, "browseButtonClicked");
+                    Click(dialog, "folderBrowseButtonClicked");
                 });
                 yield return Pick(folder);
             }
@@ -218,7 +218,7 @@ namespace LanlaNia.Tests
             {
                 yield return On<BrowseFileDialog>(dialog =>
                 {
-                    Get<RadioButton>(dialog, "radioFolderMode").Checked = true;
+                    Get<RadioButton>(dialog, "radioSingleMode").Checked = true;
                     Click(dialog, "emlBrowseButtonClicked");
                 });
                 yield return Pick(files);

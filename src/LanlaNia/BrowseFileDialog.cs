@@ -9,16 +9,16 @@ namespace LanlaNia
 		private System.ComponentModel.IContainer components;
 		private System.Windows.Forms.Label label3;
 		private System.Windows.Forms.TextBox location_textbox;
-		private System.Windows.Forms.Button browse_button;
-		private System.Windows.Forms.Button submit_button;
+		private System.Windows.Forms.Button eml_browse_button;
+		private System.Windows.Forms.Button folder_browse_button;
 		private System.Windows.Forms.Label label1;
 		private System.Windows.Forms.TextBox temp_textbox;
 		private System.Windows.Forms.Button temp_browse_button;
 		private System.Windows.Forms.Button cancel_button;
-		private System.Windows.Forms.Button emlbrowse_button;
+		private System.Windows.Forms.Button submit_button;
 		private System.Windows.Forms.Label label2;
-		private System.Windows.Forms.RadioButton radioFolderMode;
-		private System.Windows.Forms.RadioButton radioFileMode;
+		private System.Windows.Forms.RadioButton radioSingleMode;
+		private System.Windows.Forms.RadioButton radioMultipleMode;
 		private System.Windows.Forms.Label label4;
 		private System.Windows.Forms.CheckBox checkbox_subFolder;
 		private string _fsFolderLocation;
@@ -41,16 +41,16 @@ namespace LanlaNia
 			System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(BrowseFileDialog));
 			this.label3 = new System.Windows.Forms.Label();
 			this.location_textbox = new System.Windows.Forms.TextBox();
-			this.browse_button = new System.Windows.Forms.Button();
-			this.submit_button = new System.Windows.Forms.Button();
+			this.eml_browse_button = new System.Windows.Forms.Button();
+			this.folder_browse_button = new System.Windows.Forms.Button();
 			this.label1 = new System.Windows.Forms.Label();
 			this.temp_textbox = new System.Windows.Forms.TextBox();
 			this.temp_browse_button = new System.Windows.Forms.Button();
 			this.cancel_button = new System.Windows.Forms.Button();
-			this.emlbrowse_button = new System.Windows.Forms.Button();
+			this.submit_button = new System.Windows.Forms.Button();
 			this.label2 = new System.Windows.Forms.Label();
-			this.radioFolderMode = new System.Windows.Forms.RadioButton();
-			this.radioFileMode = new System.Windows.Forms.RadioButton();
+			this.radioSingleMode = new System.Windows.Forms.RadioButton();
+			this.radioMultipleMode = new System.Windows.Forms.RadioButton();
 			this.label4 = new System.Windows.Forms.Label();
 			this.checkbox_subFolder = new System.Windows.Forms.CheckBox();
 			this.SuspendLayout();
@@ -74,25 +74,25 @@ namespace LanlaNia
 			this.location_textbox.Size = new System.Drawing.Size(384, 27);
 			this.location_textbox.TabIndex = 3;
 			// 
-			// browse_button
+			// eml_browse_button
 			// 
-			this.browse_button.Location = new System.Drawing.Point(520, 152);
-			this.browse_button.Name = "browse_button";
-			this.browse_button.Size = new System.Drawing.Size(107, 28);
-			this.browse_button.TabIndex = 4;
-			this.browse_button.Text = "Browse EML";
-			this.browse_button.UseVisualStyleBackColor = true;
-			this.browse_button.Click += new System.EventHandler(this.emlBrowseButtonClicked);
+			this.eml_browse_button.Location = new System.Drawing.Point(520, 152);
+			this.eml_browse_button.Name = "eml_browse_button";
+			this.eml_browse_button.Size = new System.Drawing.Size(107, 28);
+			this.eml_browse_button.TabIndex = 4;
+			this.eml_browse_button.Text = "Browse EML";
+			this.eml_browse_button.UseVisualStyleBackColor = true;
+			this.eml_browse_button.Click += new System.EventHandler(this.emlBrowseButtonClicked);
 			// 
-			// submit_button
+			// folder_browse_button
 			// 
-			this.submit_button.Location = new System.Drawing.Point(427, 152);
-			this.submit_button.Name = "submit_button";
-			this.submit_button.Size = new System.Drawing.Size(87, 28);
-			this.submit_button.TabIndex = 5;
-			this.submit_button.Text = "&Select EML";
-			this.submit_button.UseVisualStyleBackColor = true;
-			this.submit_button.Click += new System.EventHandler(this.browseButtonClicked);
+			this.folder_browse_button.Location = new System.Drawing.Point(427, 152);
+			this.folder_browse_button.Name = "folder_browse_button";
+			this.folder_browse_button.Size = new System.Drawing.Size(87, 28);
+			this.folder_browse_button.TabIndex = 5;
+			this.folder_browse_button.Text = "&Select EML";
+			this.folder_browse_button.UseVisualStyleBackColor = true;
+			this.folder_browse_button.Click += new System.EventHandler(this.folderBrowseButtonClicked);
 			// 
 			// label1
 			// 
@@ -134,16 +134,16 @@ namespace LanlaNia
 			this.cancel_button.UseVisualStyleBackColor = true;
 			this.cancel_button.Click += new System.EventHandler(this.cancel_button_Click);
 			// 
-			// emlbrowse_button
+			// submit_button
 			// 
-			this.emlbrowse_button.FlatStyle = System.Windows.Forms.FlatStyle.Popup;
-			this.emlbrowse_button.Location = new System.Drawing.Point(332, 289);
-			this.emlbrowse_button.Name = "emlbrowse_button";
-			this.emlbrowse_button.Size = new System.Drawing.Size(96, 32);
-			this.emlbrowse_button.TabIndex = 10;
-			this.emlbrowse_button.Text = "Submit";
-			this.emlbrowse_button.UseVisualStyleBackColor = true;
-			this.emlbrowse_button.Click += new System.EventHandler(this.submit_button_Click);
+			this.submit_button.FlatStyle = System.Windows.Forms.FlatStyle.Popup;
+			this.submit_button.Location = new System.Drawing.Point(332, 289);
+			this.submit_button.Name = "submit_button";
+			this.submit_button.Size = new System.Drawing.Size(96, 32);
+			this.submit_button.TabIndex = 10;
+			this.submit_button.Text = "Submit";
+			this.submit_button.UseVisualStyleBackColor = true;
+			this.submit_button.Click += new System.EventHandler(this.submit_button_Click);
 			// 
 			// label2
 			// 
@@ -155,31 +155,31 @@ namespace LanlaNia
 			this.label2.TabIndex = 11;
 			this.label2.Text = "Conversion Type";
 			// 
-			// radioFolderMode
+			// radioSingleMode
 			// 
-			this.radioFolderMode.AutoSize = true;
-			this.radioFolderMode.BackColor = System.Drawing.Color.Transparent;
-			this.radioFolderMode.Location = new System.Drawing.Point(433, 100);
-			this.radioFolderMode.Name = "radioFolderMode";
-			this.radioFolderMode.Size = new System.Drawing.Size(88, 17);
-			this.radioFolderMode.TabIndex = 12;
-			this.radioFolderMode.Text = "Single Folder";
-			this.radioFolderMode.UseVisualStyleBackColor = false;
-			this.radioFolderMode.CheckedChanged += new System.EventHandler(this.radioFolderMode_CheckedChanged);
+			this.radioSingleMode.AutoSize = true;
+			this.radioSingleMode.BackColor = System.Drawing.Color.Transparent;
+			this.radioSingleMode.Location = new System.Drawing.Point(433, 100);
+			this.radioSingleMode.Name = "radioSingleMode";
+			this.radioSingleMode.Size = new System.Drawing.Size(88, 17);
+			this.radioSingleMode.TabIndex = 12;
+			this.radioSingleMode.Text = "Single Folder";
+			this.radioSingleMode.UseVisualStyleBackColor = false;
+			this.radioSingleMode.CheckedChanged += new System.EventHandler(this.radioSingleMode_CheckedChanged);
 			// 
-			// radioFileMode
+			// radioMultipleMode
 			// 
-			this.radioFileMode.AutoSize = true;
-			this.radioFileMode.BackColor = System.Drawing.Color.Transparent;
-			this.radioFileMode.Checked = true;
-			this.radioFileMode.Location = new System.Drawing.Point(193, 100);
-			this.radioFileMode.Name = "radioFileMode";
-			this.radioFileMode.Size = new System.Drawing.Size(101, 17);
-			this.radioFileMode.TabIndex = 13;
-			this.radioFileMode.TabStop = true;
-			this.radioFileMode.Text = "Multiple Folders";
-			this.radioFileMode.UseVisualStyleBackColor = false;
-			this.radioFileMode.CheckedChanged += new System.EventHandler(this.radioFileMode_CheckedChanged);
+			this.radioMultipleMode.AutoSize = true;
+			this.radioMultipleMode.BackColor = System.Drawing.Color.Transparent;
+			this.radioMultipleMode.Checked = true;
+			this.radioMultipleMode.Location = new System.Drawing.Point(193, 100);
+			this.radioMultipleMode.Name = "radioMultipleMode";
+			this.radioMultipleMode.Size = new System.Drawing.Size(101, 17);
+			this.radioMultipleMode.TabIndex = 13;
+			this.radioMultipleMode.TabStop = true;
+			this.radioMultipleMode.Text = "Multiple Folders";
+			this.radioMultipleMode.UseVisualStyleBackColor = false;
+			this.radioMultipleMode.CheckedChanged += new System.EventHandler(this.radioMultipleMode_CheckedChanged);
 			// 
 			// label4
 			// 
@@ -211,16 +211,16 @@ namespace LanlaNia
 			this.ClientSize = new System.Drawing.Size(639, 333);
 			this.Controls.Add(this.checkbox_subFolder);
 			this.Controls.Add(this.label4);
-			this.Controls.Add(this.radioFileMode);
-			this.Controls.Add(this.radioFolderMode);
+			this.Controls.Add(this.radioMultipleMode);
+			this.Controls.Add(this.radioSingleMode);
 			this.Controls.Add(this.label2);
-			this.Controls.Add(this.emlbrowse_button);
+			this.Controls.Add(this.submit_button);
 			this.Controls.Add(this.cancel_button);
 			this.Controls.Add(this.temp_browse_button);
 			this.Controls.Add(this.temp_textbox);
 			this.Controls.Add(this.label1);
-			this.Controls.Add(this.submit_button);
-			this.Controls.Add(this.browse_button);
+			this.Controls.Add(this.folder_browse_button);
+			this.Controls.Add(this.eml_browse_button);
 			this.Controls.Add(this.location_textbox);
 			this.Controls.Add(this.label3);
 			this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedSingle;
@@ -229,7 +229,7 @@ namespace LanlaNia
 			this.MinimizeBox = false;
 			this.Name = "BrowseFileDialog";
 			this.Text = "Thunderbird to PST Converter";
-			this.Load += new System.EventHandler(this.Form1_Load);
+			this.Load += new System.EventHandler(this.BrowseFileDialog_Load);
 			this.ResumeLayout(false);
 			this.PerformLayout();
 		}
@@ -302,13 +302,13 @@ namespace LanlaNia
 			InitializeComponent();
 		}
 		
-		void Form1_Load(object sender, EventArgs e)
+		void BrowseFileDialog_Load(object sender, EventArgs e)
 		{
 			
 			// These are set here because assigning Checked below raises no CheckedChanged when the
 			// radio already holds that value, so the handlers would not set the buttons.
-			browse_button.Enabled = false;
-			submit_button.Enabled = true;
+			eml_browse_button.Enabled = false;
+			folder_browse_button.Enabled = true;
 			location_textbox.Text = fsFolderLocation;
 			if(string.IsNullOrEmpty(selection_mode))
 			{
@@ -318,11 +318,11 @@ namespace LanlaNia
 			// rewrites selection_mode to "single".
 			if(selection_mode == "multiple")
 			{
-				radioFileMode.Checked = true;
+				radioMultipleMode.Checked = true;
 			}
 			else
 			{
-				radioFolderMode.Checked = true;
+				radioSingleMode.Checked = true;
 			}
 			// The checkbox starts checked and its handler is attached after that, so this keeps
 			// subFolder in step with it at load.
@@ -350,49 +350,49 @@ namespace LanlaNia
 		}
 		
 		/// <summary>
-		/// Switching radios fires this handler and radioFolderMode_CheckedChanged once each, and
+		/// Switching radios fires this handler and radioSingleMode_CheckedChanged once each, and
 		/// both leave the same state, so either order gives the same result.
 		/// </summary>
-		void radioFileMode_CheckedChanged(object sender, EventArgs e)
+		void radioMultipleMode_CheckedChanged(object sender, EventArgs e)
 		{
-			if(radioFileMode.Checked)
+			if(radioMultipleMode.Checked)
 			{
-				browse_button.Enabled = false;
-				submit_button.Enabled = true;
+				eml_browse_button.Enabled = false;
+				folder_browse_button.Enabled = true;
 				checkbox_subFolder.Enabled = true;
 				selection_mode = "multiple";
 			}
 			else
 			{
-				browse_button.Enabled = true;
-				submit_button.Enabled = false;
+				eml_browse_button.Enabled = true;
+				folder_browse_button.Enabled = false;
 				selection_mode = "single";
 				checkbox_subFolder.Enabled = false;
 			}
 		}
 		
-		void radioFolderMode_CheckedChanged(object sender, EventArgs e)
+		void radioSingleMode_CheckedChanged(object sender, EventArgs e)
 		{
-			if(radioFolderMode.Checked)
+			if(radioSingleMode.Checked)
 			{
-				browse_button.Enabled = true;
-				submit_button.Enabled = false;
+				eml_browse_button.Enabled = true;
+				folder_browse_button.Enabled = false;
 				selection_mode = "single";
 				checkbox_subFolder.Enabled = false;
 			}
 			else
 			{
-				browse_button.Enabled = false;
-				submit_button.Enabled = true;
+				eml_browse_button.Enabled = false;
+				folder_browse_button.Enabled = true;
 				selection_mode = "multiple";
 				checkbox_subFolder.Enabled = true;
 			}
 		}
 		
 		/// <summary>
-		/// Wired to submit_button ("Select EML"); it picks the folder used in multiple mode.
+		/// Wired to folder_browse_button ("Select EML"); it picks the folder used in multiple mode.
 		/// </summary>
-		void browseButtonClicked(object sender, EventArgs e)
+		void folderBrowseButtonClicked(object sender, EventArgs e)
 		{
 			System.Windows.Forms.FolderBrowserDialog ffd = new System.Windows.Forms.FolderBrowserDialog();
 			System.Windows.Forms.DialogResult result = ffd.ShowDialog();
@@ -417,7 +417,7 @@ namespace LanlaNia
 		}
 		
 		/// <summary>
-		/// Wired to browse_button ("Browse EML"); it adds message files in single mode.
+		/// Wired to eml_browse_button ("Browse EML"); it adds message files in single mode.
 		/// </summary>
 		void emlBrowseButtonClicked(object sender, EventArgs e)
 		{
@@ -454,9 +454,9 @@ namespace LanlaNia
 		private bool isFilePresent(string file_name)
 		{
 			bool isPresent = false;
-			foreach(string files  in EMLFileList)
+			foreach(string file in EMLFileList)
 			{
-	        	if(files == file_name)
+	        	if(file == file_name)
 	        	{
 	        		isPresent = true;
 	        		break;
@@ -466,7 +466,7 @@ namespace LanlaNia
 		}
 		
 		/// <summary>
-		/// Wired to emlbrowse_button ("Submit"); it closes the form with DialogResult.OK, and only
+		/// Wired to submit_button ("Submit"); it closes the form with DialogResult.OK, and only
 		/// then does the caller read the chosen values from the properties.
 		/// </summary>
 		void submit_button_Click(object sender, EventArgs e)
