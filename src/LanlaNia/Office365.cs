@@ -629,8 +629,7 @@ namespace LanlaNia
                                 // "C:\x\Mail\Inbox" gives "\Mail\Inbox". An empty result maps to
                                 // the message root "\".
                                 string folder_path = System.IO.Path.GetDirectoryName(tn.rootPath);
-                                string folderPath1 = "";
-                                folderPath1 = tn.TreePath.Replace(folder_path, "");
+                                string folderPath1 = tn.TreePath.Replace(folder_path, "");
                                 if (folderPath1 == "")
                                 { 
                                     folderPath1 = System.IO.Path.GetDirectoryName(tn.rootPath);
@@ -825,8 +824,7 @@ namespace LanlaNia
                                 MethodInvoker change_text = null;
                                 Aspose.Email.MailMessage message1;
                                 string folder_path = System.IO.Path.GetDirectoryName(tn.rootPath);
-                                string folderPath1 = "";
-                                folderPath1 = tn.TreePath.Replace(folder_path, "");
+                                string folderPath1 = tn.TreePath.Replace(folder_path, "");
                                 if (folderPath1 == "")
                                 {
                                     folderPath1 = System.IO.Path.GetDirectoryName(tn.rootPath);

@@ -18,7 +18,7 @@ namespace LanlaNia
     public class SaveData : Form
     {
         string saveType;
-        string PFI;
+        string exportPath;
         Mime my_mime;
         Thread t;
         ThreadStart ts;
@@ -272,9 +272,9 @@ namespace LanlaNia
                 {
                     try
                     {
-                        // PFI is set only by browseSaveFolder, so a run cannot start until an
+                        // exportPath is set only by browseSaveFolder, so a run cannot start until an
                         // output folder has been chosen.
-                        if (string.IsNullOrEmpty(PFI))
+                        if (string.IsNullOrEmpty(exportPath))
                         {
                             System.Windows.Forms.MessageBox.Show("Please select destination folder.", pd.pd_title);
                         }
@@ -492,7 +492,6 @@ namespace LanlaNia
                                             if (filecount > 0)
                                             {
                                                 int i = 0;
-                                                int counter = filecount;
                                                 foreach (FileInfo theFile in folderDirectory.GetFiles())
                                                 {
                                                     if (operationResult == 1) break;
@@ -529,13 +528,13 @@ namespace LanlaNia
                                                             {
                                                                 lblProgress.Invoke(new MethodInvoker(delegate {
                                                                     progressBar.Value = i;
-                                                                    lblProgress.Text = "Data Reading: " + i + " of " + counter + ": " + theFile.FullName.ToString() + " ...";
+                                                                    lblProgress.Text = "Data Reading: " + i + " of " + filecount + ": " + theFile.FullName.ToString() + " ...";
                                                                 }));
                                                             }
                                                             else
                                                             {
                                                                 progressBar.Value = i;
-                                                                lblProgress.Text = "Data Reading: " + i + " of " + counter + ": " + theFile.FullName.ToString() + " ...";
+                                                                lblProgress.Text = "Data Reading: " + i + " of " + filecount + ": " + theFile.FullName.ToString() + " ...";
                                                             }
                                                         }
                                                     }
@@ -624,8 +623,7 @@ namespace LanlaNia
                                 if (File.Exists(folderNode.rootPath) && CheckNodeStatus(folderNode.TreePath))
                                 {
                                     string _folderPath = System.IO.Path.GetDirectoryName(folderNode.rootPath);
-                                    string _folderPath2 = "";
-                                    _folderPath2 = folderNode.TreePath.Replace(_folderPath, "");
+                                    string _folderPath2 = folderNode.TreePath.Replace(_folderPath, "");
                                     if (_folderPath2 == "")
                                     {
                                         _folderPath2 = System.IO.Path.GetDirectoryName(folderNode.rootPath);
@@ -712,9 +710,8 @@ namespace LanlaNia
                                     }
                                     // CleanFolderName removes ':' and '\', so a nested path
                                     // becomes one flat directory name. Example: "\prof\Inbox"
-                                    // becomes "profInbox" under PFI.
-                                    string localPath = PFI + "\\" + CleanFolderName(folderpath);
-                                    localPath = localPath.Replace("\\", "\\");
+                                    // becomes "profInbox" under exportPath.
+                                    string localPath = exportPath + "\\" + CleanFolderName(folderpath);
                                     Directory.CreateDirectory(localPath);
                                     try
                                     {
@@ -748,7 +745,6 @@ namespace LanlaNia
                                             if (filecount > 0)
                                             {
                                                 int i = 0;
-                                                int counter = filecount;
                                                 foreach (FileInfo theFile in folderDirectory.GetFiles())
                                                 {
                                                     if (operationResult == 1) break;
@@ -815,13 +811,13 @@ namespace LanlaNia
                                                             {
                                                                 lblProgress.Invoke(new MethodInvoker(delegate {
                                                                     progressBar.Value = i;
-                                                                    lblProgress.Text = "Data Reading: " + i + " of " + counter + ": " + theFile.FullName.ToString() + " ...";
+                                                                    lblProgress.Text = "Data Reading: " + i + " of " + filecount + ": " + theFile.FullName.ToString() + " ...";
                                                                 }));
                                                             }
                                                             else
                                                             {
                                                                 progressBar.Value = i;
-                                                                lblProgress.Text = "Data Reading: " + i + " of " + counter + ": " + theFile.FullName.ToString() + " ...";
+                                                                lblProgress.Text = "Data Reading: " + i + " of " + filecount + ": " + theFile.FullName.ToString() + " ...";
                                                             }
                                                         }
                                                     }
@@ -946,7 +942,7 @@ namespace LanlaNia
                                     }
                                     // The mbox export directory comes from the same cleaned name,
                                     // with separators and colons removed.
-                                    string localPath = PFI + "\\" + CleanFolderName(_folderPath2);
+                                    string localPath = exportPath + "\\" + CleanFolderName(_folderPath2);
                                     Directory.CreateDirectory(localPath);
                                     FileStream fs = new FileStream(folderNode.rootPath, FileMode.Open, FileAccess.Read);
                                     Aspose.Email.Storage.Mbox.MboxrdStorageReader reader = new Aspose.Email.Storage.Mbox.MboxrdStorageReader(fs, false);
@@ -1290,8 +1286,7 @@ namespace LanlaNia
                 }
             }
             // The return value is the root folder's path, not the path of the folder just added.
-            var rootfldr = stor.RootFolder.RetrieveFullPath();
-            return rootfldr;
+            return stor.RootFolder.RetrieveFullPath();
         }
 
         private string BuildMimeFile(string TFFileName, string reserved, string bodyText, string bodyFormat, string attachmentList, string fromList, string toList, string ccList, string bccList, string dateText, string subject)
@@ -1807,18 +1802,18 @@ namespace LanlaNia
                 // time, so earlier runs are not overwritten. The name depends on the current
                 // culture's date format; characters not allowed in paths are removed or replaced.
                 // Example: "C:\Out" becomes "C:\Out\<stamp>\".
-                PFI = folderBrowser.SelectedPath;
+                exportPath = folderBrowser.SelectedPath;
                 string saveDir = DateTime.Now.ToString();
                 saveDir = saveDir.Replace(":", "");
                 saveDir = saveDir.Replace("\\", "");
                 saveDir = saveDir.Replace("/", "");
                 saveDir = saveDir.Replace("*", " ");
                 saveDir = saveDir.Replace(",", " ");
-                // PFI ends with a backslash, so the paths built later with "\\" contain a doubled
+                // exportPath ends with a backslash, so the paths built later with "\\" contain a doubled
                 // separator, which Windows path handling accepts.
-                PFI = PFI + @"\" + saveDir + @"\";
-                Directory.CreateDirectory(PFI);
-                txtexportpath.Text = PFI;
+                exportPath = exportPath + @"\" + saveDir + @"\";
+                Directory.CreateDirectory(exportPath);
+                txtexportpath.Text = exportPath;
             }
         }
 
@@ -1827,7 +1822,7 @@ namespace LanlaNia
             // The file is named after DestinationStoreName, which LoadData sets before calling
             // this. If that file already exists, a time stamp with separators removed is added to
             // the name so the old file is not opened.
-            string pstPath = PFI + "\\" + DestinationStoreName + ".pst";
+            string pstPath = exportPath + "\\" + DestinationStoreName + ".pst";
             if (File.Exists(pstPath))
             {
                 DateTime currentTime = DateTime.Now;
@@ -1836,7 +1831,7 @@ namespace LanlaNia
                 timestamp = timestamp.Replace("\\", "");
                 timestamp = timestamp.Replace("/", "");
                 timestamp = timestamp.Replace("*", "");
-                pstPath = PFI + "\\" + DestinationStoreName + timestamp + ".pst";
+                pstPath = exportPath + "\\" + DestinationStoreName + timestamp + ".pst";
             }
             return pstPath;
         }
